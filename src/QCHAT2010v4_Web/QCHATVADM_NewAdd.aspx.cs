@@ -1,0 +1,53 @@
+namespace QCHAT2010v4_Web
+{
+    using System;
+    using System.Data.SqlClient;
+    using System.Web;
+    using System.Web.SessionState;
+    using System.Web.UI;
+    using System.Web.UI.HtmlControls;
+    using System.Web.UI.WebControls;
+
+    public class QCHATVADM_NewAdd : System.Web.UI.Page
+    {
+        protected System.Web.UI.HtmlControls.HtmlForm Form1;
+        protected System.Web.UI.WebControls.TextBox txttitle;
+        protected System.Web.UI.WebControls.RequiredFieldValidator RequiredFieldValidator3;
+        protected Codefan.Controls.CodefanEditor CodefanEditor1;
+        protected System.Web.UI.WebControls.Button btnAdd;
+        QCHAT_Code.MyCache _cache = new QCHAT_Code.MyCache();
+
+        protected void Page_Load(object sender, System.EventArgs e)
+        {
+            // 在此处放置用户代码以初始化页面
+            if (!Page.IsPostBack)
+            {
+                Server.Execute("Admin_dn.aspx");
+            }
+        }
+
+        protected void btnAdd_Click(object sender, System.EventArgs e)
+        {
+            if (Page.IsValid == true)
+            {
+                string title = QCHAT_Code.Myfuncation.Firecode(txttitle.Text.Trim());
+                string body = QCHAT_Code.Myfuncation.Firebody(CodefanEditor1.Text);
+                if (title != "" && body != "")
+                {
+                    if (QCHAT_Code.Stored.QC_22(title, body, QCHAT_Code.dbclass.gethostid(), 0) > 0)
+                    {
+                        _cache.SaveCookie("Message", "恭喜，联盟新闻公告添加成功！正在返回…", 1);
+                        _cache.SaveCookie("reurl", "NewList.aspx", 1);
+                        Response.Redirect("reurl.aspx");
+                    }
+                    else
+                    {
+                        _cache.SaveCookie("Message", "对不起，联盟新闻公告添加失败，错误未知！正在返回…", 1);
+                        _cache.SaveCookie("reurl", "NewAdd.aspx", 1);
+                        Response.Redirect("reurl.aspx");
+                    }
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace QCHAT2010v4_Web
+{
+    public partial class AscxHelpMeun
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl meun;
+    }
+}

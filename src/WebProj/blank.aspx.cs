@@ -1,0 +1,36 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using QCHAT_Code;
+
+namespace QCHAT2010v4_Web
+{
+    public class blank : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            if (!this.Page.IsPostBack)
+            {//IP地址判断钱挡是否被封
+                GetServerSet my = new GetServerSet();
+                string myip = my.stopip;
+                if (myip != "")
+                {//代表存储了数据库 读 阻止IP地址段
+                    string ip = Request.UserHostAddress;//获取客户端的ip地址
+                    string[] arrypars = myip.Split('|');
+                    for(int i=0;i<arrypars.Length;i++)
+                    {
+                        if (arrypars[i] != "" && ip.Replace(arrypars[i], "") != ip)
+                        {//跳转地址
+                            Response.Redirect("about:blank", false);
+                            return;
+                        }
+                    }
+                }
+            }
+        }
+    }
+}

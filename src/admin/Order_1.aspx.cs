@@ -1,0 +1,124 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using QCHAT_Code;
+using MyPaperControls;
+//财务管理=》在线支付
+namespace QCHAT2010v4_Web
+{
+    public class QCHATVADM_Order_1 : System.Web.UI.Page
+    {
+        protected HtmlForm Form1;
+        protected Repeater Repeater1;
+        protected MyPaper MyPaper1;
+        protected TextBox txtAcc;
+        protected TextBox txtBeginDate;
+        protected TextBox txtEndDate;
+        protected Button btnso;
+
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            if (!this.Page.IsPostBack)
+            {
+                try
+                {
+                    //验证管理员身份
+                    this.Server.Execute("Admin_dn.aspx");
+
+                    #region 参数设置
+                    if ((Request.QueryString["Acc"] != null) && (Request.QueryString["begin"] != null) && (Request.QueryString["end"] != null))
+                    {
+                        //可带条件排序
+                        paybind(Myfuncation.Firecode(Request.QueryString["Acc"]), Myfuncation.Firecode(Request.QueryString["begin"]), Myfuncation.Firecode(Request.QueryString["end"]));
+                    }
+                    else
+                    {
+                        paybind("", "", "");
+                    }
+                    #endregion
+                }
+                catch (Exception ex)
+                {
+                    Log.error("后台读取未成功订单", ex.ToString());
+                }
+            }
+        }
+
+        //转义SQL字符串中的单引号
+        private static string SqlText(string value)
+        {
+            return value == null ? null : value.Replace("'", "''");
+        }
+
+        protected void paybind(string Acc, string begin, string end)
+        {
+            QCDB db = new QCDB();
+            int hostid = dbclass.gethostid();
+            string accSql = SqlText(Acc);
+            string beginSql = SqlText(begin);
+            string endSql = SqlText(end);
+            string sql = "select A.orderid,A.manid,A.orderamount,A.ordertime,A.dealId,A.payip,"
+                    + "A.payStatus,D.hostTitel as fz from Q_Order A,Q_member_info C,Q_Host_Class D where A.manid=C.manid and C.hostid=D.hid and A.payStatus=1 and C.hostid=" + hostid + " order by A.ordertime Desc";
+            string sql1 = "select count(*) from Q_Order A,Q_member_info C,Q_Host_Class D where A.manid=C.manid and C.hostid=D.hid and C.hostid=" + hostid + " and A.payStatus=1";
+
+            //2：帐号、3：起始日期、4：截至日期
+            if (Acc != "" && begin != "" && end != "")
+            {
+                sql = "select A.orderid,A.manid,A.orderamount,A.ordertime,A.dealId,A.payip,"
+                        + "A.payStatus,D.hostTitel as fz from Q_Order A,Q_member_info C,Q_Host_Class D where A.manid=C.manid and C.hostid=D.hid and A.manid='" + accSql + "' and DATEDIFF(d,A.ordertime, '"
+                    + beginSql + "')<=0 and DATEDIFF(d,A.ordertime, '" + endSql + "')>=0 and A.payStatus=1 and C.hostid=" + hostid + " order by A.ordertime Desc";
+                sql1 = "select count(*) from Q_Order A,Q_member_info C,Q_Host_Class D where A.manid=C.manid and C.hostid=D.hid and A.manid='" + accSql + "' and DATEDIFF(d,A.ordertime, '"
+                    + beginSql + "')<=0 and DATEDIFF(d,A.ordertime, '" + endSql + "')>=0 and C.hostid=" + hostid + " and A.payStatus=1";
+            }
+
+            //2：帐号
+            if (Acc != "" && (begin == "" || end == ""))
+            {
+                sql = "select A.orderid,A.manid,A.orderamount,A.ordertime,A.dealId,A.payip,A.payStatus,D.hostTitel as fz from Q_Order A,Q_member_info C,Q_Host_Class D where A.manid=C.manid and C.hostid=D.hid and A.manid='" + accSql
+                    + "' and A.payStatus=1 and C.hostid=" + hostid + " order by A.ordertime Desc";
+                sql1 = "select count(*) from Q_Order A,Q_member_info C,Q_Host_Class D where A.manid=C.manid and C.hostid=D.hid and A.manid='" + accSql + "' and A.payStatus=1 and C.hostid=" + hostid;
+            }
+
+            //3：起始日期、4：截至日期
+            if (Acc == "" && begin != "" && end != "")
+            {
+                sql = "select A.orderid,A.manid,A.orderamount,A.ordertime,A.dealId,A.payip,"
+                        + "A.payStatus,D.hostTitel as fz from Q_Order A,Q_member_info C,Q_Host_Class D where A.manid=C.manid and C.hostid=D.hid and DATEDIFF(d,A.ordertime, '"
+                    + beginSql + "')<=0 and DATEDIFF(d,A.ordertime, '" + endSql + "')>=0 and A.payStatus=1 and C.hostid=" + hostid + " order by A.ordertime Desc";
+                sql1 = "select count(*) from Q_Order A,Q_member_info C,Q_Host_Class D where A.manid=C.manid and C.hostid=D.hid and DATEDIFF(d,A.ordertime, '"
+                    + beginSql + "')<=0 and DATEDIFF(d,A.ordertime, '" + endSql + "')>=0 and C.hostid=" + hostid + " and A.payStatus=1";
+            }
+            //设置分页列表
+            MyPaper1.RecordCount = db.GetCount(sql1);
+            MyPaper1.PageUrl = "?Acc=" + Acc + "&begin=" + begin + "&end=" + end + "&";
+
+            //重载数据集
+            DataSet ds = new DataSet();
+            SqlDataAdapter adp = db.GetDataAdapter(sql);
+            adp.Fill(ds, MyPaper1.DataSet_StartIndex, MyPaper1.PageSize, "Pay1List");
+            Repeater1.DataSource = ds;
+            Repeater1.DataBind();
+            ds.Clear();
+            ds.Dispose();
+            adp.Dispose();
+        }
+
+        protected void btnso_Click(object sender, EventArgs e)
+        {
+            string Acc = Myfuncation.Firecode(txtAcc.Text.Trim());
+            string begin = Myfuncation.Firecode(txtBeginDate.Text.Trim());
+            string end = Myfuncation.Firecode(txtEndDate.Text.Trim());
+            if ((Acc != "") || ((begin != "") && (end != "")))
+            {
+                Response.Redirect("Order_1.aspx?Acc=" + Acc + "&begin=" + begin + "&end=" + end + "&PageNo=1");
+            }
+        }
+
+    }
+}
