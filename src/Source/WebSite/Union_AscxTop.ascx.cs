@@ -1,0 +1,10 @@
+using System;
+using System.Web.UI;
+using QCHAT_Code;
+namespace QCHAT2010v4_Web
+{
+    public class Union_AscxTop : System.Web.UI.UserControl
+    {
+        public Myconfig my = new Myconfig();
+    }
+}
