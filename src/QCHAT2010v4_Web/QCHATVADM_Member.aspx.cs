@@ -260,7 +260,7 @@ namespace QCHAT2010v4_Web
                 string acc = QCHAT_Code.Myfuncation.Firecode(txtname.Text.Trim());
                 if (acc != "")
                 {
-                    Response.Redirect("member.aspx?so=1&acc=" + acc + "&tj=1&kb=0&PageNo=1");
+                    Response.Redirect("Member.aspx?so=1&acc=" + acc + "&tj=1&kb=0&PageNo=1");
                 }
             }
             else
@@ -283,7 +283,7 @@ namespace QCHAT2010v4_Web
                             tj = "3";
                             break;
                     }
-                    Response.Redirect("member.aspx?so=2&acc=q&tj=" + tj + "&kb=" + kb + "&PageNo=1");
+                    Response.Redirect("Member.aspx?so=2&acc=q&tj=" + tj + "&kb=" + kb + "&PageNo=1");
                 }
             }
         }

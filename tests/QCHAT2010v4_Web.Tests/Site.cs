@@ -102,6 +102,13 @@ public class Page
         Match m = Regex.Match(Body, "<input type=\"hidden\" name=\"" + Regex.Escape(name) + "\" id=\"[^\"]*\" value=\"([^\"]*)\"");
         return m.Success ? WebUtility.HtmlDecode(m.Groups[1].Value) : null;
     }
+
+    /// <summary>某行（rowText 之后）文字为 link 的 LinkButton 的回发目标</summary>
+    public string Target(string rowText, string link)
+    {
+        Match m = Regex.Match(Body.Substring(Body.IndexOf(rowText)), "__doPostBack\\(&#39;([^&]+)&#39;,&#39;&#39;\\)\">" + link + "</a>");
+        return m.Groups[1].Value;
+    }
 }
 
 /// <summary>带 Cookie 的浏览器：取页面、读隐藏字段、回发按钮或链接；不自动跟随跳转</summary>
@@ -159,6 +166,20 @@ public class Browser
             Body = r.Content.ReadAsStringAsync().Result,
             Location = r.Headers.Location?.ToString()
         };
+    }
+
+    /// <summary>点击某行的 LinkButton</summary>
+    public Page ClickRow(Page page, string rowText, string link) => Click(page, page.Target(rowText, link));
+
+    /// <summary>提交普通表单（如 login.html）</summary>
+    public Page PostForm(string url, params (string, string)[] fields) =>
+        Send(new HttpRequestMessage(HttpMethod.Post, url) { Content = new FormUrlEncodedContent(fields.Select(f => new KeyValuePair<string, string>(f.Item1, f.Item2))) });
+
+    /// <summary>后台登陆（admin 或 GirlManager）：取验证码后提交 login.html 的表单</summary>
+    public Page BackLogin(string folder, string account, string password)
+    {
+        Get("CheckCode.aspx");
+        return PostForm(folder + "/Default.aspx", ("LoginID", account), ("LoginPWD", password), ("LogCode", Cookie("CheckCode")));
     }
 
     /// <summary>会员登陆：取验证码 Cookie 后回发首页的登陆按钮</summary>

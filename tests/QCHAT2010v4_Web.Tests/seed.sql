@@ -13,3 +13,25 @@ insert into Q_member_info (manid,passwd,nickname,Qlevle,freekui,freekuitime,free
 insert into Q_member_info (manid,passwd,nickname,Qlevle) values ('girl1','462f7c2fe989796a9dab1ab9fa19c6e4','主播一',6);
 insert into Q_member_balance (manid,remainPoint) values ('girl1',20000);
 insert into Q_girl_info (girlid,isManager,welcome,girlbank,codot,duidot) values ('girl1',1,'欢迎光临','工商银行','10&20&30',5000);
+-- 后台：会员、留言、公告、订单、兑点、礼物、反馈；后台帐号密码也都是 pass123（MD5(MD5(密码)+SALT_PLACEHOLDER)）
+insert into Q_member_info (manid,passwd,Qlevle) values ('banme','x',1);
+insert into Q_member_balance (manid,remainPoint) values ('banme',10);
+insert into Q_member_info (manid,passwd,Qlevle) values ('richman','x',1);
+insert into Q_member_balance (manid,remainPoint) values ('richman',500);
+insert into Q_member_info (manid,passwd,Qlevle,Regdate) values ('bulk01','x',2,'2011-01-01'),('bulk02','x',2,'2011-01-01'),('bulk03','x',2,'2011-01-01'),('bulk04','x',2,'2011-01-01'),('bulk05','x',2,'2011-01-01'),('bulk06','x',2,'2011-01-01'),('bulk07','x',2,'2011-01-01'),('bulk08','x',2,'2011-01-01'),('bulk09','x',2,'2011-01-01'),('bulk10','x',2,'2011-01-01'),('bulk11','x',2,'2011-01-01'),('bulk12','x',2,'2011-01-01'),('bulk13','x',2,'2011-01-01'),('bulk14','x',2,'2011-01-01'),('bulk15','x',2,'2011-01-01'),('bulk16','x',2,'2011-01-01'),('bulk17','x',2,'2011-01-01'),('bulk18','x',2,'2011-01-01'),('bulk19','x',2,'2011-01-01'),('bulk20','x',2,'2011-01-01'),('bulk21','x',2,'2010-01-01');
+insert into Q_member_balance (manid) select manid from Q_member_info where manid like 'bulk%';
+insert into Q_Message (body,manname,girlname) values ('留言一','tom','girl1');
+insert into Q_Message (body,manname,girlname) values ('留言二','payer','girl1');
+insert into Q_Union_News (qtitle,qbody,hostid) values ('旧公告','内容',1);
+insert into Q_Order (orderid,manid,orderamount,dealAmount,cid,payStatus,ordertime) values ('P1','tom',30,30,'3000',0,'2011-07-21 10:00:00');
+insert into Q_Order (orderid,manid,orderamount,dealAmount,cid,payStatus,ordertime) values ('P2','tom',20,20,'3001',0,'2011-07-25 10:00:00');
+insert into Q_Order (orderid,manid,orderamount,dealAmount,cid,payStatus,ordertime) values ('P3','payer',40,40,'3002',0,'2011-08-01 10:00:00');
+insert into Q_Order (orderid,manid,orderamount,cid,payStatus,ordertime) values ('U1','tom',10,'3000',1,'2011-07-21 10:00:00');
+insert into Q_man_buy (manid,orderby,point,paymoney,payFinishDate) values ('tom','admin',100,10,'2011-07-21 10:00:00');
+insert into Q_man_buy (manid,orderby,point,paymoney,payFinishDate) values ('payer','admin',200,20,'2011-08-02 10:00:00');
+insert into Q_girl_AtoRMB (manid,point,RMB,paydate,ezt) values ('girl1',10000,5,'2011-07-21 10:00:00',1);
+insert into Q_chat_log (girlid,manid,presentPoint,chatType,operationDate) values ('girl1','tom',30,4,'2011-07-21 10:00:00');
+insert into Q_chat_log (girlid,manid,presentPoint,chatType,operationDate) values ('girl1','payer',50,5,'2011-07-22 10:00:00');
+insert into QC_Help (etitle,etype,eyes) values ('无法登陆','帐号',1);
+insert into QC_Help (etitle,etype,eyes) values ('充值未到帐','充值',3);
+insert into Q_GirlManager (account,password) values ('gm1','b5de1bec0100cb8df32bc1a8b0982920');

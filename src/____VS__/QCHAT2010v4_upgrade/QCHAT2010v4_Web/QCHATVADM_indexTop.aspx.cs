@@ -40,7 +40,7 @@ namespace QCHAT2010v4_Web
         //栏目菜单绑定
         protected void meunbind()
         {
-            meunlist1.InnerHtml = "<a href=\"Support.aspx\" target=\"main\">反馈</a> | <a href=\"logout.aspx\" target=\"_parent\">注销</a>";
+            meunlist1.InnerHtml = "<a href=\"Support.aspx\" target=\"main\">反馈</a> | <a href=\"Logout.aspx\" target=\"_parent\">注销</a>";
             string str = "<ul>";
             str += "<li class=\"navleft\"></li>";
             str += "<li><a href='NewList.aspx' target='main'>联盟公告 </a></li>";

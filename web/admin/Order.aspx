@@ -1,0 +1,16 @@
+<%@ Page Language="C#" Inherits="QCHAT2010v4_Web.QCHATVADM_Order" %>
+<%@ Register TagPrefix="qc" Namespace="MyPaperControls" Assembly="QCHAT2010v4_Web" %>
+<!DOCTYPE html>
+<html><head><meta charset="utf-8" /><title>充值查询</title></head>
+<body><form id="Form1" runat="server">
+帐号：<asp:TextBox ID="txtAcc" runat="server" /> 日期：<asp:TextBox ID="txtBeginDate" runat="server" /> 至 <asp:TextBox ID="txtEndDate" runat="server" />
+<asp:Button ID="btnso" runat="server" Text="查询" OnClick="btnso_Click" />
+<table>
+<tr><th>订单号</th><th>帐号</th><th>金额</th><th>类别</th><th>时间</th><th>流水号</th><th>IP</th><th>分站</th><th>联盟ID</th></tr>
+<asp:Repeater ID="Repeater1" runat="server"><ItemTemplate>
+<tr><td><%# Eval("orderid") %></td><td><%# Eval("manid") %></td><td><%# Eval("dealamount") %></td><td><%# Eval("ctitle") %></td><td><%# Eval("ordertime") %></td><td><%# Eval("dealId") %></td><td><%# Eval("payip") %></td><td><%# Eval("fz") %></td><td><%# Eval("uid") %></td></tr>
+</ItemTemplate></asp:Repeater>
+</table>
+<asp:Label ID="lbsum" runat="server" />
+<qc:MyPaper ID="MyPaper1" runat="server" />
+</form></body></html>

@@ -1,0 +1,15 @@
+<%@ Page Language="C#" Inherits="QCHAT2010v4_Web.QCHATVADM_Order_1" %>
+<%@ Register TagPrefix="qc" Namespace="MyPaperControls" Assembly="QCHAT2010v4_Web" %>
+<!DOCTYPE html>
+<html><head><meta charset="utf-8" /><title>未付款订单</title></head>
+<body><form id="Form1" runat="server">
+帐号：<asp:TextBox ID="txtAcc" runat="server" /> 日期：<asp:TextBox ID="txtBeginDate" runat="server" /> 至 <asp:TextBox ID="txtEndDate" runat="server" />
+<asp:Button ID="btnso" runat="server" Text="查询" OnClick="btnso_Click" />
+<table>
+<tr><th>订单号</th><th>帐号</th><th>金额</th><th>时间</th><th>流水号</th><th>IP</th><th>状态</th><th>分站</th></tr>
+<asp:Repeater ID="Repeater1" runat="server"><ItemTemplate>
+<tr><td><%# Eval("orderid") %></td><td><%# Eval("manid") %></td><td><%# Eval("orderamount") %></td><td><%# Eval("ordertime") %></td><td><%# Eval("dealId") %></td><td><%# Eval("payip") %></td><td><%# Eval("payStatus") %></td><td><%# Eval("fz") %></td></tr>
+</ItemTemplate></asp:Repeater>
+</table>
+<qc:MyPaper ID="MyPaper1" runat="server" />
+</form></body></html>
