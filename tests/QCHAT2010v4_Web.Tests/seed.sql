@@ -35,3 +35,18 @@ insert into Q_chat_log (girlid,manid,presentPoint,chatType,operationDate) values
 insert into QC_Help (etitle,etype,eyes) values ('无法登陆','帐号',1);
 insert into QC_Help (etitle,etype,eyes) values ('充值未到帐','充值',3);
 insert into Q_GirlManager (account,password) values ('gm1','b5de1bec0100cb8df32bc1a8b0982920');
+-- 联盟、经理人、结算
+insert into Q_Union (account,password,regtime,isstop,isuid,qq,bank,isManager) values ('union1','x','2011-07-01 09:00:00',0,1,'12345','招商银行','mgr1');
+insert into Q_Union (account,password,regtime,isstop,isuid) values ('sub1','x',datetime('now','localtime','-2 days'),0,1);
+insert into Q_Union (account,password,isstop) values ('lonely','x',0);
+insert into Q_Union (account,password,isstop) values ('deleteme','x',1);
+insert into Q_member_info (manid,passwd,uid,Regdate) values ('unionmem1','x',1,'2011-07-21 10:30:00');
+insert into Q_member_balance (manid) values ('unionmem1');
+insert into Q_Order (orderid,manid,orderamount,dealAmount,cid,payStatus,ordertime) values ('UP1','unionmem1',30,30,'3000',0,'2011-07-21 11:00:00');
+insert into Q_Union_Billing (uid,account,bpmoney,bdmoney,bzt,isClear) values (2,'sub1',100,0,1,0);
+insert into Q_Union_Billing (uid,account,bpmoney,bdmoney,bzt,isClear) values (2,'sub1',50,0,1,1);
+insert into Q_Union_Billing (uid,account,bpmoney,bdmoney,bzt,isClear,babout) values (1,'union1',200,20,1,1,'七月');
+insert into Q_Union_Billing (uid,account,bpmoney,bdmoney,bzt,isClear,babout) values (1,'union1',70,0,0,0,'八月');
+insert into Q_Manager (account,password) values ('mgr1','x');
+insert into Q_Manager (account,password) values ('mgr2','x');
+insert into Q_Manager (account,password) values ('mgr3','x');
