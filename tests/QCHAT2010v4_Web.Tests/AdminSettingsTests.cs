@@ -7,17 +7,10 @@ public class AdminSettingsTests
     readonly Site site;
     public AdminSettingsTests(Site site) { this.site = site; }
 
-    Browser Admin()
-    {
-        var b = new Browser(site);
-        b.BackLogin("admin", "admin", "admin888");
-        return b;
-    }
-
     [Fact]
     public void UnionStatisticsPerDaySinceStartOrInRange()
     {
-        var b = Admin();
+        var b = site.Admin();
         Assert.Equal("/admin/Deputy.aspx", b.Get("admin/Union_Statistics.aspx").Location);
 
         Page recent = b.Get("admin/Union_Statistics.aspx?theID=2");
@@ -40,7 +33,7 @@ public class AdminSettingsTests
     [Fact]
     public void UnionPaymentsOfADayAndRegistrationsByHour()
     {
-        var b = Admin();
+        var b = site.Admin();
         Page pay = b.Get("admin/Union_pay.aspx?did=2011-07-21&Aid=1&Acc=union1");
         Assert.Contains("<td>unionmem1</td><td>30</td>", pay.Body);
         Assert.Contains("当前页总计充值金额:30元", pay.Body);
@@ -52,7 +45,7 @@ public class AdminSettingsTests
     [Fact]
     public void SubAffiliatesWithCommissionsOrMessageWhenNone()
     {
-        var b = Admin();
+        var b = site.Admin();
         Page sub = b.Get("admin/DeputyXiaXian.aspx?Uid=1");
         Assert.Contains("<td>2</td><td>sub1</td><td>100<font color=red>×10%</font></td><td>50<font color=red>×10%</font></td>", sub.Body);
         Assert.Equal("/admin/reurl.aspx", b.Get("admin/DeputyXiaXian.aspx?Uid=3").Location);
@@ -62,7 +55,7 @@ public class AdminSettingsTests
     [Fact]
     public void UnionAccountApprovePasswordAndDelete()
     {
-        var b = Admin();
+        var b = site.Admin();
         Page edit = b.Get("admin/Deputy_Edit.aspx?Uid=4");
         Assert.Contains("<span id=\"lbAccount\">deleteme</span>", edit.Body);
         Assert.Contains("<option selected=\"selected\" value=\"1\">", edit.Body);
@@ -88,7 +81,7 @@ public class AdminSettingsTests
         string oldConfig = File.ReadAllText(config), oldXml = File.ReadAllText(xml);
         try
         {
-            var b = Admin();
+            var b = site.Admin();
             Page form = b.Get("admin/Man_sys.aspx");
             Assert.Contains("value=\"010-12345678\"", form.Body);
             Assert.Contains("value=\"/resources/\"", form.Body);
@@ -113,7 +106,7 @@ public class AdminSettingsTests
     [Fact]
     public void ManagersStopUnstopAndDeleteOnlyWithoutUnions()
     {
-        var b = Admin();
+        var b = site.Admin();
         Page list = b.Get("admin/Manager.aspx");
         b.ClickRow(list, "<td>mgr3</td>", "限制登陆");
         Assert.Equal(1L, site.Scalar("select isstop from Q_Manager where account='mgr3'"));
@@ -130,7 +123,7 @@ public class AdminSettingsTests
     [Fact]
     public void ManagerAddChecksLengthAndTakenAccount()
     {
-        var b = Admin();
+        var b = site.Admin();
         Page add = b.Get("admin/Manager_Add.aspx");
         Assert.Contains("帐号为3-12位", b.Post(add, ("txtAccount", "ab"), ("txtpwd", "secret12"), ("txtrepwd", "secret12"), ("btnAdd", "添加")).Body);
         Assert.Contains("此帐号已存在", b.Post(add, ("txtAccount", "mgr1"), ("txtpwd", "secret12"), ("txtrepwd", "secret12"), ("btnAdd", "添加")).Body);
@@ -144,7 +137,7 @@ public class AdminSettingsTests
     [Fact]
     public void ManagerBillingTotalAndNewPassword()
     {
-        var b = Admin();
+        var b = site.Admin();
         Page billing = b.Get("admin/Manager_Billing.aspx?Mid=mgr1");
         Assert.Contains("<td>七月</td>", billing.Body);
         Assert.Contains("当前页已结算总金额:220元", billing.Body);

@@ -7,17 +7,10 @@ public class AdminTests
     readonly Site site;
     public AdminTests(Site site) { this.site = site; }
 
-    Browser Admin()
-    {
-        var b = new Browser(site);
-        b.BackLogin("admin", "admin", "admin888");
-        return b;
-    }
-
     [Fact]
     public void LoginShowsFramesetNameLastLoginAndMenu()
     {
-        var b = Admin();
+        var b = site.Admin();
         Page frames = b.BackLogin("admin", "admin", "admin888");
         Assert.Contains("src=\"indexTop.aspx\"", frames.Body);
         Assert.Contains("src=\"indexLeft.aspx\"", frames.Body);
@@ -45,7 +38,7 @@ public class AdminTests
         Assert.Equal("/admin/reurl.aspx", b.Get("admin/Member.aspx").Location);
         Assert.Contains("登陆失败或登陆超时", b.Get("admin/reurl.aspx").Body);
 
-        var admin = Admin();
+        var admin = site.Admin();
         Assert.Contains("Repeater1", admin.Get("admin/Member.aspx").Body);
         Assert.Equal("/admin/reurl.aspx", admin.Get("admin/Logout.aspx").Location);
         Assert.Contains("您已成功退出", admin.Get("admin/reurl.aspx").Body);
@@ -55,7 +48,7 @@ public class AdminTests
     [Fact]
     public void MembersByGroupSearchAndPaging()
     {
-        var b = Admin();
+        var b = site.Admin();
         Page girls = b.Get("admin/Member.aspx?group=6");
         Assert.Contains("<td>girl1</td>", girls.Body);
         Assert.DoesNotContain("<td>tom</td>", girls.Body);
@@ -83,7 +76,7 @@ public class AdminTests
     [Fact]
     public void MemberBanUnbanDeleteAndEdit()
     {
-        var b = Admin();
+        var b = site.Admin();
         Page list = b.Get("admin/Member.aspx?so=1&acc=banme&tj=1&kb=0&PageNo=1");
         Assert.Equal("/admin/reurl.aspx", b.ClickRow(list, "<td>banme</td>", "封号").Location);
         Assert.Contains("banme封号成功", b.Get("admin/reurl.aspx").Body);
@@ -106,7 +99,7 @@ public class AdminTests
     [Fact]
     public void MessagesApproveToggleAndDelete()
     {
-        var b = Admin();
+        var b = site.Admin();
         Page list = b.Get("admin/Message_List.aspx");
         Assert.Contains("<td>留言一</td>", list.Body);
         b.ClickRow(list, "<td>留言一</td>", "已审核");
@@ -121,7 +114,7 @@ public class AdminTests
     [Fact]
     public void NewsAddEditListDelete()
     {
-        var b = Admin();
+        var b = site.Admin();
         Page add = b.Get("admin/NewAdd.aspx");
         Page empty = b.Post(add, ("txttitle", ""), ("CodefanEditor1", "正文"), ("btnAdd", "添加"));
         Assert.Contains("请输入公告标题", empty.Body);
@@ -145,7 +138,7 @@ public class AdminTests
     [Fact]
     public void OrdersByAccountAndDateWithTotals()
     {
-        var b = Admin();
+        var b = site.Admin();
         Page paid = b.Get("admin/Order.aspx");
         Assert.Equal("/admin/Order.aspx?Acc=tom&begin=2011-07-20&end=2011-07-22&PageNo=1",
             b.Post(paid, ("txtAcc", "tom"), ("txtBeginDate", "2011-07-20"), ("txtEndDate", "2011-07-22"), ("btnso", "查询")).Location);
@@ -167,7 +160,7 @@ public class AdminTests
     [Fact]
     public void ExchangeGiftGirlsAndSupportRecords()
     {
-        var b = Admin();
+        var b = site.Admin();
         Assert.Contains("已兑换点数:10000K币，已兑换金额:5元", b.Get("admin/Exchange_Query.aspx?Acc=girl1&begin=2011-07-01&end=2011-07-31&PageNo=1").Body);
         Page flowers = b.Get("admin/Gift_Query.aspx?group=4&Acc=&begin=&end=&PageNo=1");
         Assert.Contains("礼物点数统计:30K币", flowers.Body);

@@ -85,6 +85,14 @@ public class Site : IDisposable
     public static string Md5(string s) =>
         Convert.ToHexString(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.UTF8.GetBytes(s))).ToLower();
 
+    /// <summary>以 README 中的首个管理员登陆后台</summary>
+    public Browser Admin()
+    {
+        var b = new Browser(this);
+        b.BackLogin("admin", "admin", "admin888");
+        return b;
+    }
+
     /// <summary>等到下一秒：页面以秒为单位生成订单号</summary>
     public static void NextSecond() => Thread.Sleep(1000 - DateTime.Now.Millisecond + 50);
 }
