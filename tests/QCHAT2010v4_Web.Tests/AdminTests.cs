@@ -163,7 +163,7 @@ public class AdminTests
         var b = site.Admin();
         Assert.Contains("已兑换点数:10000K币，已兑换金额:5元", b.Get("admin/Exchange_Query.aspx?Acc=girl1&begin=2011-07-01&end=2011-07-31&PageNo=1").Body);
         Page flowers = b.Get("admin/Gift_Query.aspx?group=4&Acc=&begin=&end=&PageNo=1");
-        Assert.Contains("礼物点数统计:30K币", flowers.Body);
+        Assert.Contains("礼物点数统计:100K币", flowers.Body);
         Assert.Contains("礼物点数统计:80K币", b.Get("admin/Gift_Query.aspx?group=0&Acc=girl1&begin=2011-07-21&end=2011-07-22&PageNo=1").Body);
 
         Page girls = b.Get("admin/GirlList.aspx?Mid=1");

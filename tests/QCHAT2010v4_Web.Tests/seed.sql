@@ -50,3 +50,10 @@ insert into Q_Union_Billing (uid,account,bpmoney,bdmoney,bzt,isClear,babout) val
 insert into Q_Manager (account,password) values ('mgr1','x');
 insert into Q_Manager (account,password) values ('mgr2','x');
 insert into Q_Manager (account,password) values ('mgr3','x');
+-- 主播经理人：gm1 管 girl1，gm2 用来改密，girl2 属于别的经理人
+insert into Q_GirlManager (account,password) values ('gm2','b5de1bec0100cb8df32bc1a8b0982920');
+insert into Q_member_info (manid,passwd,nickname,Qlevle) values ('girl2','x','主播二',6);
+insert into Q_member_balance (manid,remainPoint) values ('girl2',30000);
+insert into Q_girl_info (girlid,isManager,duidot) values ('girl2',2,5000);
+insert into Q_girl_AtoRMB (manid,point,RMB,paydate,ezt) values ('girl2',20000,10,'2011-07-21 10:00:00',1);
+insert into Q_chat_log (girlid,manid,presentPoint,chatType,operationDate) values ('girl2','tom',70,4,'2011-07-21 10:00:00');

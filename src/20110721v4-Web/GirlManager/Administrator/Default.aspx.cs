@@ -83,7 +83,7 @@ namespace QCHAT2010v4_Web
 					}
 					else
 					{
-						Response.Redirect("Login.html",false);
+						Response.Redirect("login.html",false);
 					}
 				}
 				catch(Exception exc)
