@@ -36,9 +36,9 @@ insert into QC_Help (etitle,etype,eyes) values ('无法登陆','帐号',1);
 insert into QC_Help (etitle,etype,eyes) values ('充值未到帐','充值',3);
 insert into Q_GirlManager (account,password) values ('gm1','b5de1bec0100cb8df32bc1a8b0982920');
 -- 联盟、经理人、结算
-insert into Q_Union (account,password,regtime,isstop,isuid,qq,bank,isManager) values ('union1','x','2011-07-01 09:00:00',0,1,'12345','招商银行','mgr1');
+insert into Q_Union (account,password,regtime,isstop,isuid,qq,bank,isManager) values ('union1','b5de1bec0100cb8df32bc1a8b0982920','2011-07-01 09:00:00',0,1,'12345','招商银行','mgr1');
 insert into Q_Union (account,password,regtime,isstop,isuid) values ('sub1','x',datetime('now','localtime','-2 days'),0,1);
-insert into Q_Union (account,password,isstop) values ('lonely','x',0);
+insert into Q_Union (account,password,isstop) values ('lonely','b5de1bec0100cb8df32bc1a8b0982920',0);
 insert into Q_Union (account,password,isstop) values ('deleteme','x',1);
 insert into Q_member_info (manid,passwd,uid,Regdate) values ('unionmem1','x',1,'2011-07-21 10:30:00');
 insert into Q_member_balance (manid) values ('unionmem1');
@@ -57,3 +57,4 @@ insert into Q_member_balance (manid,remainPoint) values ('girl2',30000);
 insert into Q_girl_info (girlid,isManager,duidot) values ('girl2',2,5000);
 insert into Q_girl_AtoRMB (manid,point,RMB,paydate,ezt) values ('girl2',20000,10,'2011-07-21 10:00:00',1);
 insert into Q_chat_log (girlid,manid,presentPoint,chatType,operationDate) values ('girl2','tom',70,4,'2011-07-21 10:00:00');
+insert into Q_Union (account,password,isstop) values ('stopped','b5de1bec0100cb8df32bc1a8b0982920',1);
