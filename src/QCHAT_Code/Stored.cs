@@ -8,7 +8,7 @@ namespace QCHAT_Code
     {
         //会员密码与后台帐号密码的加密串，与各登陆页一致
         private const string MemberSalt = "QJH_2009_1.01";
-        private const string BackSalt = "SALT_PLACEHOLDER";
+        public const string BackSalt = "SALT_PLACEHOLDER";
 
         private static string Q(string value)
         {

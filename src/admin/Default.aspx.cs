@@ -23,7 +23,7 @@ namespace QCHAT2010v4_Web
                 return;
             }
             string login_id = Myfuncation.Firecode(Request.Form["LoginID"]);
-            string login_pwd = Stored.Password(Request.Form["LoginPWD"], "SALT_PLACEHOLDER");
+            string login_pwd = Stored.Password(Request.Form["LoginPWD"], Stored.BackSalt);
             if (Request.Form["LogCode"].ToUpper() != _cache.GetCookie("CheckCode"))
             {
                 _cache.SaveCookie("Message", "登陆失败，您输入的验证码不正确！正在返回…", 1);

@@ -19,7 +19,7 @@ namespace QCHAT2010v4_Web
         protected void btnLogin_Click(object sender, EventArgs e)
         {
             string account = Myfuncation.Firecode(txtAccount.Text.Trim());
-            string pwd = Stored.Password(txtPassword.Text.Trim(), "SALT_PLACEHOLDER");
+            string pwd = Stored.Password(txtPassword.Text.Trim(), Stored.BackSalt);
             string uid = new QCDB().GetExecuteScalar("select uid from Q_Union where account='" + account + "' and password='" + pwd + "' and isstop=0");
             if (uid == "")
             {
