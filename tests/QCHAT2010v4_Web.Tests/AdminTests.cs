@@ -35,14 +35,14 @@ public class AdminTests
         Assert.Contains("帐号或密码不正确", b.Get("admin/reurl.aspx").Body);
         Assert.Equal("/admin/login.html", b.Get("admin/Default.aspx").Location);
 
-        Assert.Equal("/admin/reurl.aspx", b.Get("admin/Member.aspx").Location);
+        Assert.Equal("/admin/reurl.aspx", b.Get("admin/Member.aspx").Moved());
         Assert.Contains("登陆失败或登陆超时", b.Get("admin/reurl.aspx").Body);
 
         var admin = site.Admin();
         Assert.Contains("Repeater1", admin.Get("admin/Member.aspx").Body);
         Assert.Equal("/admin/reurl.aspx", admin.Get("admin/Logout.aspx").Location);
         Assert.Contains("您已成功退出", admin.Get("admin/reurl.aspx").Body);
-        Assert.Equal("/admin/reurl.aspx", admin.Get("admin/Member.aspx").Location);
+        Assert.Equal("/admin/reurl.aspx", admin.Get("admin/Member.aspx").Moved());
     }
 
     [Fact]

@@ -33,7 +33,7 @@ public class GirlManagerTests
         Assert.Contains("您输入的帐密不正确或帐号被限制", refused.Body);
         Assert.Contains("top.location = \\'login.html\\'", refused.Body);
         Assert.Equal("/GirlManager/login.html", other.Get("GirlManager/Default.aspx").Location);
-        Assert.Equal("/GirlManager/reurl.aspx", other.Get("GirlManager/Contact.aspx").Location);
+        Assert.Equal("/GirlManager/reurl.aspx", other.Get("GirlManager/Exchange_Query.aspx").Moved());
     }
 
     [Fact]

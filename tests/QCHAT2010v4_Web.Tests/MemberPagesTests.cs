@@ -38,7 +38,7 @@ public class MemberPagesTests
         b.Get("CheckCode.aspx");
         Page bad = b.Post(home, ("UserName", "tom"), ("PassWord", "pass123"), ("thecode", "WRONG"), ("ibtnyes.x", "1"), ("ibtnyes.y", "1"));
         Assert.Contains("您输入的验证码不正确", bad.Body);
-        Assert.Equal("/Default.aspx", b.Get("ChangPwd.aspx").Location);
+        Assert.Equal("/Default.aspx", b.Get("ChangPwd.aspx").Moved());
 
         Page empty = b.Post(home, ("UserName", ""), ("PassWord", ""), ("thecode", ""), ("ibtnyes.x", "1"), ("ibtnyes.y", "1"));
         Assert.Contains("用户帐号密码或验证码不能为空", empty.Body);
@@ -72,7 +72,7 @@ public class MemberPagesTests
     [Fact]
     public void PagesBehindLoginSendVisitorsHome()
     {
-        Assert.Equal("/Default.aspx", new Browser(site).Get("UserPay.aspx").Location);
+        Assert.Equal("/Default.aspx", new Browser(site).Get("UserPay.aspx").Moved());
     }
 
     [Fact]

@@ -105,6 +105,14 @@ public class Page
     public HttpStatusCode Status;
     public string Url, Body, Location;
 
+    /// <summary>守卫的转向：302，只有 Object moved，没有页面内容；返回转向地址</summary>
+    public string Moved()
+    {
+        Assert.Equal(HttpStatusCode.Found, Status);
+        Assert.DoesNotContain("<form", Body);
+        return Location;
+    }
+
     public string Hidden(string name)
     {
         Match m = Regex.Match(Body, "<input type=\"hidden\" name=\"" + Regex.Escape(name) + "\" id=\"[^\"]*\" value=\"([^\"]*)\"");

@@ -17,7 +17,7 @@ public class UnionTests
     public void LoginAcceptsApprovedAccountOnly()
     {
         var b = new Browser(site);
-        Assert.Equal("/Union/Default.aspx", b.Get("Union/XiaXian.aspx").Location);
+        Assert.Equal("/Union/Default.aspx", b.Get("Union/XiaXian.aspx").Moved());
         Assert.Contains("帐号或密码不正确", Login(b, "union1", "wrong").Body);
         Assert.Contains("帐号或密码不正确", Login(b, "stopped", "pass123").Body);
         Assert.Equal("/Union/XiaXian.aspx", Login(b, "union1", "pass123").Location);

@@ -1,3 +1,9 @@
 <%@ Page Language="C#" %>
 <%-- 联盟权限：未登陆转到登陆页 --%>
-<% if (Session["QCHATUNIONID"] == null) Response.Redirect("Default.aspx"); %>
+<%-- 在 ProcessRequest 中转向：Mono 的 Page.ProcessRequest 会吞掉 Response.End，调用 Server.Execute 的页面便不会结束 --%>
+<script runat="server">
+public override void ProcessRequest(HttpContext context)
+{
+    if (context.Session["QCHATUNIONID"] == null) context.Response.Redirect("Default.aspx");
+}
+</script>
