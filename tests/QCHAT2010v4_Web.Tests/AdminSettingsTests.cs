@@ -141,6 +141,7 @@ public class AdminSettingsTests
         Page billing = b.Get("admin/Manager_Billing.aspx?Mid=mgr1");
         Assert.Contains("<td>七月</td>", billing.Body);
         Assert.Contains("当前页已结算总金额:220元", billing.Body);
+        Assert.Contains("<a href=\"?Mid=mgr3&amp;PageNo=2\">下一页</a>", b.Get("admin/Manager_Billing.aspx?Mid=mgr3").Body);
 
         Page edit = b.Get("admin/Manager_Edit.aspx?Mid=mgr3");
         Assert.Contains("<span id=\"lbaccount\">mgr3</span>", edit.Body);

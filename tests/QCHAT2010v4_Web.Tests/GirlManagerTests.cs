@@ -92,7 +92,7 @@ public class GirlManagerTests
         Assert.Equal("你好", site.Scalar("select welcome from Q_girl_info where girlid='girl1'"));
         Assert.Equal("462f7c2fe989796a9dab1ab9fa19c6e4", site.Scalar("select passwd from Q_member_info where manid='girl1'"));
         b.Post(form, ("txtName", "新主播"), ("txtpwd", "girlpw1"), ("txtnotic", "你好"), ("btnEdit", "保存"));
-        Assert.Equal(Site.Md5(Site.Md5("girlpw1") + "SALT_PLACEHOLDER"), site.Scalar("select passwd from Q_member_info where manid='girl1'"));
+        Assert.Equal("/MemberCenter.aspx", new Browser(site).MemberLogin("girl1", "girlpw1").Location);
     }
 
     [Fact]
@@ -105,5 +105,6 @@ public class GirlManagerTests
         Assert.Equal("/GirlManager/reurl.aspx", b.ClickRow(list, "<td>girl1</td>", "兑点").Location);
         Assert.Contains("提交主播兑点申请成功", b.Get("GirlManager/reurl.aspx").Body);
         Assert.Equal(10000.0, site.Scalar("select RMB from Q_girl_AtoRMB where manid='girl1' and point=20000 and ezt=0"));
+        Assert.DoesNotContain("girl1", b.Get("GirlManager/System_girlKB.aspx").Body);
     }
 }

@@ -177,6 +177,9 @@ public class MemberPagesTests
         Assert.Contains("<Account></Account>", b.Get("ggshow.aspx?type=3").Body);
         b.MemberLogin("tom", "pass123");
         Assert.Contains("<Account>tom</Account><PassWord>pass123</PassWord>", b.Get("ggshow.aspx?type=3").Body);
+        var zhang = new Browser(site);
+        zhang.MemberLogin("张三", "pass123");
+        Assert.Contains("<Account>张三</Account>", System.Text.Encoding.GetEncoding("gb2312").GetString(zhang.Get("ggshow.aspx?type=3").Raw));
 
         Assert.Contains("<gg freelove=\"1\" />", b.Get("ggshow.aspx?type=7&manid=rich").Body);
         Assert.Contains("<gg freelove=\"0\" />", b.Get("ggshow.aspx?type=7&manid=rich").Body);

@@ -16,6 +16,7 @@ public class Site : IDisposable
 
     public Site()
     {
+        System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance); // 读 gb2312 的页面
         Root = AppContext.BaseDirectory;
         while (!File.Exists(Path.Combine(Root, "run.sh"))) Root = Path.GetDirectoryName(Root);
         tempDir = Directory.CreateTempSubdirectory("qchat-test").FullName;
@@ -104,6 +105,7 @@ public class Page
 {
     public HttpStatusCode Status;
     public string Url, Body, Location;
+    public byte[] Raw;
 
     /// <summary>守卫的转向：302，只有 Object moved，没有页面内容；返回转向地址</summary>
     public string Moved()
@@ -180,7 +182,8 @@ public class Browser
             Status = r.StatusCode,
             Url = request.RequestUri.ToString(),
             Body = r.Content.ReadAsStringAsync().Result,
-            Location = r.Headers.Location?.ToString()
+            Location = r.Headers.Location?.ToString(),
+            Raw = r.Content.ReadAsByteArrayAsync().Result
         };
     }
 

@@ -2,6 +2,8 @@
 update Q_ServerSet set onezfID='10001',onezfMD5='onezfkey',stopip='127.0.0.9|';
 insert into Q_member_info (manid,passwd,nickname,Qlevle) values ('tom','462f7c2fe989796a9dab1ab9fa19c6e4','汤姆',1);
 insert into Q_member_balance (manid,remainPoint) values ('tom',50);
+insert into Q_member_info (manid,passwd,nickname,Qlevle) values ('张三','462f7c2fe989796a9dab1ab9fa19c6e4','张三',1);
+insert into Q_member_balance (manid,remainPoint) values ('张三',0);
 insert into Q_member_info (manid,passwd,nickname,Qlevle) values ('oldvip','462f7c2fe989796a9dab1ab9fa19c6e4','老会员',3);
 insert into Q_member_balance (manid,remainPoint,payover) values ('oldvip',0,'2011-07-21 5:00:00');
 insert into Q_member_info (manid,passwd,nickname,Qlevle) values ('payer','462f7c2fe989796a9dab1ab9fa19c6e4','付款人',1);
@@ -58,3 +60,6 @@ insert into Q_girl_info (girlid,isManager,duidot) values ('girl2',2,5000);
 insert into Q_girl_AtoRMB (manid,point,RMB,paydate,ezt) values ('girl2',20000,10,'2011-07-21 10:00:00',1);
 insert into Q_chat_log (girlid,manid,presentPoint,chatType,operationDate) values ('girl2','tom',70,4,'2011-07-21 10:00:00');
 insert into Q_Union (account,password,isstop) values ('stopped','b5de1bec0100cb8df32bc1a8b0982920',1);
+-- 经理人 mgr3 名下 21 条结算，用来翻页
+insert into Q_Union (account,password,isstop,isManager) values ('pager','x',1,'mgr3');
+insert into Q_Union_Billing (uid,account,bpmoney,bdmoney,bzt,isClear) with recursive n(i) as (select 1 union all select i+1 from n where i<21) select (select uid from Q_Union where account='pager'),'pager',i,0,0,0 from n;

@@ -50,7 +50,7 @@ namespace QCHAT2010v4_Web
             string sql = "select A.bid,A.account,A.bpmoney,A.bdmoney,A.btimeadd,A.btimeover,A.bzt,A.babout from Q_Union_Billing A,Q_Union B where A.uid=B.uid and B.isManager='" + Manger + "' order by A.bid Desc";
             string sqlCount = "select count(*) from Q_Union_Billing A,Q_Union B where A.uid=B.uid and B.isManager='" + Manger + "'";//统计
             MyPaper1.RecordCount = _qcdb.GetCount(sqlCount);
-            MyPaper1.PageUrl = "?";
+            MyPaper1.PageUrl = "?Mid=" + Manger + "&";
             DataSet ds = new DataSet();
 
             SqlDataAdapter da = _qcdb.GetDataAdapter(sql);
