@@ -1,7 +1,7 @@
 <%@ Page Language="C#" %>
 <%@ Import Namespace="System.Drawing" %>
 <%@ Import Namespace="System.Drawing.Imaging" %>
-<%-- 验证码：随机 4 位存入 Cookie CheckCode，并画成图片 --%>
+<%-- 验证码：随机 4 位存入 Session CheckCode（只在服务器端），并画成图片 --%>
 <script runat="server">
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -9,7 +9,7 @@
         Random rnd = new Random();
         string code = "";
         for (int i = 0; i < 4; i++) code += chars[rnd.Next(chars.Length)];
-        new QCHAT_Code.MyCache().SaveCookie("CheckCode", code, 0);
+        new QCHAT_Code.MyCache().AddSession("CheckCode", code);
         using (Bitmap image = new Bitmap(60, 22))
         using (Graphics g = Graphics.FromImage(image))
         {

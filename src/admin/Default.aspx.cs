@@ -24,7 +24,9 @@ namespace QCHAT2010v4_Web
             }
             string login_id = Myfuncation.Firecode(Request.Form["LoginID"]);
             string login_pwd = Stored.Password(Request.Form["LoginPWD"], Stored.BackSalt);
-            if (Request.Form["LogCode"].ToUpper() != _cache.GetCookie("CheckCode"))
+            string cKey = _cache.GetSession("CheckCode");
+            _cache.DelSession("CheckCode"); //验证码只用一次
+            if (Request.Form["LogCode"].ToUpper() != cKey)
             {
                 _cache.SaveCookie("Message", "登陆失败，您输入的验证码不正确！正在返回…", 1);
                 _cache.SaveCookie("reurl", "login.html", 1);

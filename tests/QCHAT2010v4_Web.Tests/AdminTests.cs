@@ -27,12 +27,17 @@ public class AdminTests
     {
         var b = new Browser(site);
         b.Get("CheckCode.aspx");
+        Assert.Null(b.Cookie("CheckCode"));
         Assert.Equal("/admin/reurl.aspx", b.PostForm("admin/Default.aspx", ("LoginID", "admin"), ("LoginPWD", "admin888"), ("LogCode", "XXXX")).Location);
         Page message = b.Get("admin/reurl.aspx");
         Assert.Contains("您输入的验证码不正确", message.Body);
         Assert.Contains("top.location = \\'login.html\\'", message.Body);
         b.BackLogin("admin", "admin", "wrong");
         Assert.Contains("帐号或密码不正确", b.Get("admin/reurl.aspx").Body);
+        string code = b.CheckCode();
+        b.PostForm("admin/Default.aspx", ("LoginID", "admin"), ("LoginPWD", "wrong"), ("LogCode", code));
+        b.PostForm("admin/Default.aspx", ("LoginID", "admin"), ("LoginPWD", "admin888"), ("LogCode", code));
+        Assert.Contains("您输入的验证码不正确", b.Get("admin/reurl.aspx").Body);
         Assert.Equal("/admin/login.html", b.Get("admin/Default.aspx").Location);
 
         Assert.Equal("/admin/reurl.aspx", b.Get("admin/Member.aspx").Moved());

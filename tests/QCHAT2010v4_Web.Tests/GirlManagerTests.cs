@@ -26,12 +26,17 @@ public class GirlManagerTests
 
         var other = new Browser(site);
         other.Get("CheckCode.aspx");
+        Assert.Null(other.Cookie("CheckCode"));
         Assert.Equal("/GirlManager/reurl.aspx", other.PostForm("GirlManager/Default.aspx", ("LoginID", "gm1"), ("LoginPWD", "pass123"), ("LogCode", "XXXX")).Location);
         Assert.Contains("您输入的验证码不正确", other.Get("GirlManager/reurl.aspx").Body);
         other.BackLogin("GirlManager", "gm1", "wrong");
         Page refused = other.Get("GirlManager/reurl.aspx");
         Assert.Contains("您输入的帐密不正确或帐号被限制", refused.Body);
         Assert.Contains("top.location = \\'login.html\\'", refused.Body);
+        string code = other.CheckCode();
+        other.PostForm("GirlManager/Default.aspx", ("LoginID", "gm1"), ("LoginPWD", "wrong"), ("LogCode", code));
+        other.PostForm("GirlManager/Default.aspx", ("LoginID", "gm1"), ("LoginPWD", "pass123"), ("LogCode", code));
+        Assert.Contains("您输入的验证码不正确", other.Get("GirlManager/reurl.aspx").Body);
         Assert.Equal("/GirlManager/login.html", other.Get("GirlManager/Default.aspx").Location);
         Assert.Equal("/GirlManager/reurl.aspx", other.Get("GirlManager/Exchange_Query.aspx").Moved());
     }

@@ -36,6 +36,7 @@ public class MemberPagesTests
         var b = new Browser(site);
         Page home = b.Get("Default.aspx");
         b.Get("CheckCode.aspx");
+        Assert.Null(b.Cookie("CheckCode"));
         Page bad = b.Post(home, ("UserName", "tom"), ("PassWord", "pass123"), ("thecode", "WRONG"), ("ibtnyes.x", "1"), ("ibtnyes.y", "1"));
         Assert.Contains("您输入的验证码不正确", bad.Body);
         Assert.Equal("/Default.aspx", b.Get("ChangPwd.aspx").Moved());
@@ -44,6 +45,10 @@ public class MemberPagesTests
         Assert.Contains("用户帐号密码或验证码不能为空", empty.Body);
         Assert.Contains("请输入帐号", empty.Body);
         Assert.Contains("请输入密码", empty.Body);
+
+        string code = b.CheckCode();
+        Assert.Contains("用户名密码错误", b.Post(home, ("UserName", "tom"), ("PassWord", "wrong"), ("thecode", code), ("ibtnyes.x", "1"), ("ibtnyes.y", "1")).Body);
+        Assert.Contains("您输入的验证码不正确", b.Post(home, ("UserName", "tom"), ("PassWord", "pass123"), ("thecode", code), ("ibtnyes.x", "1"), ("ibtnyes.y", "1")).Body);
     }
 
     [Fact]

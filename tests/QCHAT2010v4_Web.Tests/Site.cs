@@ -23,6 +23,8 @@ public class Site : IDisposable
         WebDir = Path.Combine(tempDir, "web");
         DbFile = Path.Combine(tempDir, "test.db");
         Copy(Path.Combine(Root, "web"), WebDir);
+        // 只在测试的站点副本中：读出本会话的验证码，测试才能像看图的人一样填写
+        File.WriteAllText(Path.Combine(WebDir, "TestCheckCode.aspx"), "<%@ Page Language=\"C#\" %><%= Session[\"CheckCode\"] %>");
         HttpPort = FreePort();
         int sqlPort = FreePort(), fcgiPort = FreePort();
         string config = Path.Combine(WebDir, "Web.config");
@@ -194,18 +196,21 @@ public class Browser
     public Page PostForm(string url, params (string, string)[] fields) =>
         Send(new HttpRequestMessage(HttpMethod.Post, url) { Content = new FormUrlEncodedContent(fields.Select(f => new KeyValuePair<string, string>(f.Item1, f.Item2))) });
 
-    /// <summary>后台登陆（admin 或 GirlManager）：取验证码后提交 login.html 的表单</summary>
-    public Page BackLogin(string folder, string account, string password)
+    /// <summary>取验证码图片，返回图上的字（存在本会话的 Session 中）</summary>
+    public string CheckCode()
     {
         Get("CheckCode.aspx");
-        return PostForm(folder + "/Default.aspx", ("LoginID", account), ("LoginPWD", password), ("LogCode", Cookie("CheckCode")));
+        return Get("TestCheckCode.aspx").Body;
     }
 
-    /// <summary>会员登陆：取验证码 Cookie 后回发首页的登陆按钮</summary>
+    /// <summary>后台登陆（admin 或 GirlManager）：取验证码后提交 login.html 的表单</summary>
+    public Page BackLogin(string folder, string account, string password) =>
+        PostForm(folder + "/Default.aspx", ("LoginID", account), ("LoginPWD", password), ("LogCode", CheckCode()));
+
+    /// <summary>会员登陆：取验证码后回发首页的登陆按钮</summary>
     public Page MemberLogin(string account, string password, string url = "Default.aspx")
     {
         Page home = Get(url);
-        Get("CheckCode.aspx");
-        return Post(home, ("UserName", account), ("PassWord", password), ("thecode", Cookie("CheckCode")), ("ibtnyes.x", "5"), ("ibtnyes.y", "5"));
+        return Post(home, ("UserName", account), ("PassWord", password), ("thecode", CheckCode()), ("ibtnyes.x", "5"), ("ibtnyes.y", "5"));
     }
 }

@@ -83,7 +83,9 @@ namespace QCHAT2010v4_Web
                 }
                 else
                 {
-                    if (checkpwd == this._cache.GetCookie("CheckCode"))
+                    string cKey = this._cache.GetSession("CheckCode");
+                    this._cache.DelSession("CheckCode");//验证码只用一次
+                    if (checkpwd == cKey)
                     {
                         string SQLString = "select count(*) from Q_member_info where manid='" + name + "' and passwd='" + pwd + "'";
                         QCDB okmy = new QCDB();

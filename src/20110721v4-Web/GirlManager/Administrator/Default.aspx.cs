@@ -33,7 +33,8 @@ namespace QCHAT2010v4_Web
 						string login_id = Myfuncation.Firecode(Request.Form["LoginID"]);
 						string login_pwd = Myfuncation.Encrypt(Myfuncation.Encrypt(Request.Form["LoginPWD"],1)+"SALT_PLACEHOLDER",1);
 						string chkCode=Request.Form["LogCode"].ToUpper();
-						string cKey=_cache.GetCookie("CheckCode");
+						string cKey=_cache.GetSession("CheckCode");
+						_cache.DelSession("CheckCode");//验证码只用一次
 						
 						if(chkCode!=cKey)
 						{
