@@ -7,7 +7,7 @@ namespace QCHAT_Code
 {
     public class AliPay
     {
-        /// <summary>生成支付宝网关地址：参数按名称排序，MD5(参数串+key) 签名</summary>
+        /// <summary>生成支付宝网关地址：去掉空值参数，其余按名称排序，MD5(参数串+key) 签名</summary>
         public static string CreatUrl(string gateway, string service, string seller_id, string sign_type, string out_trade_no, string subject,
             string paymethod, string total_fee, string exter_invoke_ip, string partner, string key, string return_url, string _input_charset,
             string defaultbank, string bank_code, string notify_url)
@@ -31,6 +31,7 @@ namespace QCHAT_Code
             Encoding charset = Encoding.GetEncoding(_input_charset);
             foreach (KeyValuePair<string, string> p in para)
             {
+                if (string.IsNullOrEmpty(p.Value)) continue; //空值参数不提交也不参与签名
                 text.Append(text.Length > 0 ? "&" : "").Append(p.Key).Append("=").Append(p.Value);
                 url.Append(p.Key).Append("=").Append(HttpUtility.UrlEncode(p.Value, charset)).Append("&");
             }

@@ -50,7 +50,7 @@ namespace QCHAT2010v4_Web
                         _ID = "";
                         _KEY = "";
                     }
-                    if (_ID == "" || _KEY == "")
+                    if (string.IsNullOrEmpty(_ID) || string.IsNullOrEmpty(_KEY))
                     {
                         GetServerSet Set = new GetServerSet();
                         _ID = Set.onezfID;
@@ -72,7 +72,7 @@ namespace QCHAT2010v4_Web
                         _vipgirl = _cache.GetSession("isvipgirl");
                         _cache.DelSession("isvipgirl");
                     }
-                    string _orderid = System.DateTime.Now.ToString("YYMMddhhmmss");//订单编号
+                    string _orderid = System.DateTime.Now.ToString("yyyyMMddHHmmssfff");//订单编号
                     //保存没有付款的信息记录到数据库
                     int code = Stored.QC_O1(_orderid, _acc, Convert.ToInt16(amount), "", 2, Request.UserHostAddress, _vipgirl);
                     if (code > 0)
@@ -80,8 +80,13 @@ namespace QCHAT2010v4_Web
                         string parm = "type=" + type + "&parter=" + _ID + "&cardno=" + cardNo + "&cardpwd=" + pass + "&value=" + amount + "&restrict=0&orderid=" + _orderid + "&callbackurl=" + _callback;
                         string sign = System.Web.Security.FormsAuthentication.HashPasswordForStoringInConfigFile(parm + _KEY, "MD5").ToLower();
                         string baseurl = System.Configuration.ConfigurationManager.AppSettings["cardURL"];
-                        string submitString = "?" + parm + "&sign=" + sign;
-                        Response.Redirect(baseurl + submitString, false);
+                        //卡号密码以表单 POST 提交，不写进转向地址
+                        string submitString = "<form name=\"cardpay\" method=\"post\" action=\"" + HttpUtility.HtmlAttributeEncode(baseurl) + "\">";
+                        foreach (string p in (parm + "&sign=" + sign).Split('&'))
+                        {
+                            submitString += "<input type=\"hidden\" name=\"" + p.Substring(0, p.IndexOf('=')) + "\" value=\"" + HttpUtility.HtmlAttributeEncode(p.Substring(p.IndexOf('=') + 1)) + "\" />";
+                        }
+                        Response.Write(submitString + "</form><script type=\"text/javascript\">document.forms['cardpay'].submit();</script>");
                     }
                     else
                     {

@@ -66,7 +66,7 @@ namespace QCHAT2010v4_Web
                             _ID = "";
                             _KEY = "";
                         }
-                        if (_ID == "" || _KEY == "")
+                        if (string.IsNullOrEmpty(_ID) || string.IsNullOrEmpty(_KEY))
                         {
                             GetServerSet Set = new GetServerSet();
                             _ID = Set.onezfID;
@@ -88,7 +88,7 @@ namespace QCHAT2010v4_Web
                             _vipgirl = _cache.GetSession("isvipgirl");
                             _cache.DelSession("isvipgirl");
                         }
-                        string _orderid = System.DateTime.Now.ToString("YYMMddhhmmss");//订单编号
+                        string _orderid = System.DateTime.Now.ToString("yyyyMMddHHmmssfff");//订单编号
                         //保存没有付款的信息记录到数据库
                         int code = Stored.QC_O1(_orderid, _acc, fee, _pay, 1, Request.UserHostAddress, _vipgirl);
                             //code > 0代表没有重复 方可跳转到支付

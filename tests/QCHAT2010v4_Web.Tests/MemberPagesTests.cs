@@ -57,6 +57,10 @@ public class MemberPagesTests
         Page p = new Browser(site).MemberLogin("oldvip", "pass123");
         Assert.Contains("您的VIP包年时间已过期", p.Body);
         Assert.Equal(1L, site.Scalar("select Qlevle from Q_member_info where manid='oldvip'"));
+
+        site.Scalar("update Q_member_info set Qlevle=3 where manid='oldvip'");
+        p = new Browser(site).MemberLogin("oldvip", "pass123", "Default.aspx?rurl=%2fRoom%2f%3fname%3dO%27Brien");
+        Assert.Contains("location.replace('/Room/?name=O\\u0027Brien')", p.Body);
     }
 
     [Fact]
@@ -89,10 +93,14 @@ public class MemberPagesTests
         Assert.Contains("[当前您的充值帐号为：payer]", pay.Body);
         Assert.Contains(">50元", pay.Body);
         Assert.Contains("VIP 100元", pay.Body);
-        Site.NextSecond();
         Page go = b.Post(pay, ("pmoneys", "3002"), ("payclass", "zfb"), ("btnpay", "下一步"));
         Assert.StartsWith("https://www.alipay.com/cooperate/gateway.do?", go.Location);
         string orderid = System.Text.RegularExpressions.Regex.Match(go.Location, "out_trade_no=(\\d+)").Groups[1].Value;
+        Assert.StartsWith(DateTime.Now.ToString("yyyy"), orderid);
+        Assert.DoesNotContain("=&", go.Location);
+        var other = new Browser(site);
+        other.MemberLogin("tom", "pass123");
+        Assert.StartsWith("https://www.alipay.com/", other.Post(other.Get("UserPay.aspx"), ("pmoneys", "3002"), ("payclass", "zfb"), ("btnpay", "下一步")).Location);
         Assert.Equal(50.0, site.Scalar("select orderamount from Q_Order where payStatus=1 and cid='3002' and manid='payer' and orderid='" + orderid + "'"));
         string query = go.Location.Substring(go.Location.IndexOf('?') + 1);
         string signed = string.Join("&", query.Split('&').Where(p => !p.StartsWith("sign")).Select(WebUtility.UrlDecode));
@@ -124,12 +132,12 @@ public class MemberPagesTests
         b.MemberLogin("payer", "pass123");
         Page page = b.Get("ekselect.aspx?pay=3001");
         Assert.Contains("充值金额：20元", page.Body);
-        Site.NextSecond();
         Page go = b.Post(page, ("chargetype", "967"), ("btnpay", "确认充值"));
         string orderid = System.Text.RegularExpressions.Regex.Match(go.Location, "orderid=(\\w+)").Groups[1].Value;
         string parm = "parter=10001&type=967&value=20&orderid=" + orderid + "&callbackurl=http://127.0.0.1:8080//pay/CallBack.aspx";
         Assert.Equal("https://gateway.example/bank/pay.aspx?" + parm + "&sign=" + Site.Md5(parm + "onezfkey"), go.Location);
         Assert.Equal(20.0, site.Scalar("select orderamount from Q_Order where payStatus=1 and manid='payer' and orderid='" + orderid + "'"));
+        Assert.StartsWith(DateTime.Now.ToString("yyyy"), orderid);
 
         Page unknown = b.Get("ekselect.aspx?pay=999");
         Assert.Equal("/UserPay.aspx", b.Post(unknown, ("chargetype", "967"), ("btnpay", "确认充值")).Location);
@@ -142,12 +150,14 @@ public class MemberPagesTests
         b.MemberLogin("payer", "pass123");
         Page page = b.Get("ekmsel.aspx");
         Assert.Contains("请检查输入的卡号密码是否正确", b.Post(page, ("dpmoney", "30"), ("txtcard", "123"), ("txtpwd", "1234567"), ("btnpay", "确认充值")).Body);
-        Site.NextSecond();
         Page go = b.Post(page, ("dpmoney", "30"), ("txtcard", "1234567890"), ("txtpwd", "9876543210"), ("btnpay", "确认充值"));
-        Assert.StartsWith("https://gateway.example/card/pay.aspx?type=13&parter=10001&cardno=1234567890&cardpwd=9876543210&value=30&restrict=0&orderid=", go.Location);
-        string orderid = System.Text.RegularExpressions.Regex.Match(go.Location, "orderid=(\\w+)").Groups[1].Value;
+        Assert.Null(go.Location);
+        Assert.StartsWith("<form name=\"cardpay\" method=\"post\" action=\"https://gateway.example/card/pay.aspx\"><input type=\"hidden\" name=\"type\" value=\"13\" /><input type=\"hidden\" name=\"parter\" value=\"10001\" /><input type=\"hidden\" name=\"cardno\" value=\"1234567890\" /><input type=\"hidden\" name=\"cardpwd\" value=\"9876543210\" />", go.Body);
+        string orderid = OrderId(go);
         Assert.Equal(2L, site.Scalar("select paytype from Q_Order where orderamount=30 and orderid='" + orderid + "'"));
     }
+
+    static string OrderId(Page card) => System.Text.RegularExpressions.Regex.Match(card.Body, "name=\"orderid\" value=\"(\\w+)\"").Groups[1].Value;
 
     [Fact]
     public void VipGirlIsKeptForTheNextOrderOnlyWhenKnown()
@@ -155,15 +165,13 @@ public class MemberPagesTests
         var b = new Browser(site);
         b.MemberLogin("payer", "pass123");
         Assert.Equal("/UserPay.aspx", b.Get("GetVIP.aspx?payid=1&gid=nobody&code=1").Location);
-        Site.NextSecond();
         Page go = b.Post(b.Get("ekmsel.aspx"), ("dpmoney", "10"), ("txtcard", "1111111111"), ("txtpwd", "2222222222"), ("btnpay", "确认充值"));
-        string orderid = System.Text.RegularExpressions.Regex.Match(go.Location, "orderid=(\\w+)").Groups[1].Value;
+        string orderid = OrderId(go);
         Assert.Equal("", site.Scalar("select vipgirl from Q_Order where orderid='" + orderid + "'"));
 
         b.Get("GetVIP.aspx?payid=1&gid=girl1&code=1");
-        Site.NextSecond();
         go = b.Post(b.Get("ekmsel.aspx"), ("dpmoney", "10"), ("txtcard", "1111111111"), ("txtpwd", "2222222222"), ("btnpay", "确认充值"));
-        orderid = System.Text.RegularExpressions.Regex.Match(go.Location, "orderid=(\\w+)").Groups[1].Value;
+        orderid = OrderId(go);
         Assert.Equal("girl1", site.Scalar("select vipgirl from Q_Order where orderid='" + orderid + "'"));
     }
 

@@ -28,7 +28,9 @@ public class Site : IDisposable
         HttpPort = FreePort();
         int sqlPort = FreePort(), fcgiPort = FreePort();
         string config = Path.Combine(WebDir, "Web.config");
-        File.WriteAllText(config, File.ReadAllText(config).Replace("127.0.0.1,1433", "127.0.0.1," + sqlPort));
+        // 网银、充值卡网关的 ID 与 Key 不写在 Web.config 中时取数据库的设置
+        File.WriteAllText(config, File.ReadAllText(config).Replace("127.0.0.1,1433", "127.0.0.1," + sqlPort)
+            .Replace("<add key=\"oneZfID\" value=\"\" />", "").Replace("<add key=\"oneZfKey\" value=\"\" />", ""));
         var start = new ProcessStartInfo("bash", Path.Combine(Root, "run.sh")) { RedirectStandardOutput = true, RedirectStandardError = true };
         start.Environment["NO_BUILD"] = "1";
         start.Environment["HTTP_PORT"] = HttpPort.ToString();
@@ -96,8 +98,6 @@ public class Site : IDisposable
         return b;
     }
 
-    /// <summary>等到下一秒：页面以秒为单位生成订单号</summary>
-    public static void NextSecond() => Thread.Sleep(1000 - DateTime.Now.Millisecond + 50);
 }
 
 [CollectionDefinition("site")]

@@ -168,7 +168,9 @@ namespace QCHAT2010v4_Web
                                 rurl = Request.QueryString["rurl"].ToString();
                                 if (mytips != "")
                                 {
-                                    Response.Write("<script>alert('" + mytips + "');location.replace('" + rurl + "')</script>");
+                                    Uri target;//只转向 http 地址，写入脚本前转义
+                                    if (!Uri.TryCreate(Request.Url, rurl, out target) || !target.Scheme.StartsWith("http")) rurl = "MemberCenter.aspx";
+                                    Response.Write("<script>alert('" + mytips + "');location.replace('" + HttpUtility.JavaScriptStringEncode(rurl) + "')</script>");
                                 }
                                 else
                                 {

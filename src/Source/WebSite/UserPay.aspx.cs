@@ -115,7 +115,7 @@ namespace QCHAT2010v4_Web
                 string seller_id = System.Configuration.ConfigurationManager.AppSettings["ZfbId"];
                 string _input_charset = "UTF-8";//编码
                 string _exter_invoke_ip = "www.alipay.com";//支付宝返回ip
-                string out_trade_no = System.DateTime.Now.ToString("MMddHHmmss");//订单号
+                string out_trade_no = System.DateTime.Now.ToString("yyyyMMddHHmmssfff");//订单号
                 string subject = "No." + out_trade_no;//商品名字
                 string paymethod = "alipay";
                 string total_fee = money.ToString();//金额
