@@ -16,10 +16,12 @@ namespace QCHAT_Code
             return str == null ? "" : Regex.Replace(str, "['\"<>;\\\\&]", "");
         }
 
-        /// <summary>过滤正文中的脚本</summary>
+        /// <summary>过滤正文中的脚本：script 标签，标签中的 on 事件属性与 javascript:、vbscript: 地址</summary>
         public static string Firebody(string html)
         {
-            return Regex.Replace(html ?? "", "<script[^>]*>[\\s\\S]*?</script>|<script[^>]*>", "", RegexOptions.IgnoreCase);
+            html = Regex.Replace(html ?? "", "<script[^>]*>[\\s\\S]*?</script>|<script[^>]*>", "", RegexOptions.IgnoreCase);
+            return Regex.Replace(html, "<[^>\"']*(?:(?:\"[^\"]*\"|'[^']*')[^>\"']*)*>", tag => Regex.Replace(tag.Value, "[\\s/]+([\\w:-]+)\\s*=\\s*(\"[^\"]*\"|'[^']*'|[^\\s>]*)",
+                a => a.Groups[1].Value.ToLower().StartsWith("on") || Regex.IsMatch(Regex.Replace(HttpUtility.HtmlDecode(a.Groups[2].Value), "[\\s\\x00-\\x1f\"']", ""), "^(java|vb)script:", RegexOptions.IgnoreCase) ? "" : a.Value));
         }
 
         /// <summary>MD5 加密：1 为 32 位，其它为 16 位</summary>

@@ -133,8 +133,8 @@ public class AdminTests
         Page form = b.Get(edit);
         Assert.Contains("value=\"新公告\"", form.Body);
         Assert.Contains("正文</textarea>", form.Body);
-        b.Post(form, ("txttitle", "改过的公告"), ("CodefanEditor1", "新正文"), ("btnAdd", "修改"));
-        Assert.Equal("新正文", site.Scalar("select qbody from Q_Union_News where qtitle='改过的公告'"));
+        b.Post(form, ("txttitle", "改过的公告"), ("CodefanEditor1", "新正文<a href=\"javascript:x()\" onclick=\"y()\">链接</a><img src=a.png onerror=z()>"), ("btnAdd", "修改"));
+        Assert.Equal("新正文<a>链接</a><img src=a.png>", site.Scalar("select qbody from Q_Union_News where qtitle='改过的公告'"));
 
         b.ClickRow(b.Get("admin/NewList.aspx"), "<td>改过的公告</td>", "删除");
         Assert.Equal(0L, site.Scalar("select count(*) from Q_Union_News where qtitle='改过的公告'"));
