@@ -211,6 +211,7 @@ namespace QCHAT2010v4_Web
 
         protected void stop_Click(object sender, System.Web.UI.WebControls.CommandEventArgs e)
         {
+            Server.Execute("Admin_dn.aspx");
             string acc = QCHAT_Code.Myfuncation.Firecode(Convert.ToString(e.CommandName));
             QCHAT_Code.QCDB qd = new QCHAT_Code.QCDB();
             string sql1 = "select isstop from Q_member_info where manid='" + SqlText(acc) + "'";
@@ -231,6 +232,7 @@ namespace QCHAT2010v4_Web
 
         protected void del_Click(object sender, System.Web.UI.WebControls.CommandEventArgs e)
         {
+            Server.Execute("Admin_dn.aspx");
             string acc = QCHAT_Code.Myfuncation.Firecode(Convert.ToString(e.CommandName));
             if (QCHAT_Code.Stored.QC_40(acc) > 0)
             {

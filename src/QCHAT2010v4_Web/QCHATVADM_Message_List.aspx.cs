@@ -39,6 +39,7 @@ namespace QCHAT2010v4_Web
 
         protected void isstop_Click(object sender, System.Web.UI.WebControls.CommandEventArgs e)
         {
+            Server.Execute("Admin_dn.aspx");
             int pid = Convert.ToInt32(e.CommandName);
             QCHAT_Code.QCDB qd = new QCHAT_Code.QCDB();
             string sql1 = "select isstop from Q_Message where pid='" + pid + "'";
@@ -59,6 +60,7 @@ namespace QCHAT2010v4_Web
 
         protected void del_Click(object sender, System.Web.UI.WebControls.CommandEventArgs e)
         {
+            Server.Execute("Admin_dn.aspx");
             int pid = Convert.ToInt32(e.CommandName);
             if (QCHAT_Code.Stored.QC_37(pid, 0, 2) > 0)
             {

@@ -28,6 +28,7 @@ namespace QCHAT2010v4_Web
 
         protected void btnAdd_Click(object sender, System.EventArgs e)
         {
+            Server.Execute("Admin_dn.aspx");
             if (Page.IsValid == true)
             {
                 string title = QCHAT_Code.Myfuncation.Firecode(txttitle.Text.Trim());

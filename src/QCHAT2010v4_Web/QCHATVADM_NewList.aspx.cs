@@ -40,6 +40,7 @@ namespace QCHAT2010v4_Web
 
         protected void del_Click(object sender, System.Web.UI.WebControls.CommandEventArgs e)
         {
+            Server.Execute("Admin_dn.aspx");
             int qid = Convert.ToInt32(e.CommandName);
             if (QCHAT_Code.Stored.QC_37(qid, 0, 4) > 0)
             {

@@ -93,6 +93,7 @@ namespace QCHAT2010v4_Web
 
 		protected void btnYes_Click(object sender, System.EventArgs e)
 		{
+			Server.Execute("Admin_dn.aspx");
             
 			int r=Stored.QC_41(Convert.ToInt32(lbuid.Text),Convert.ToInt16(dplist.SelectedValue));
             if(r>0)
@@ -111,6 +112,7 @@ namespace QCHAT2010v4_Web
 
 		protected void btnedit_Click(object sender, System.EventArgs e)
 		{
+            Server.Execute("Admin_dn.aspx");
             if(txtpwd.Text.Trim()!="")
             {
                 int r=Stored.QC_43(Convert.ToInt32(lbuid.Text),Myfuncation.Firecode(txtpwd.Text.Trim()));
@@ -125,6 +127,7 @@ namespace QCHAT2010v4_Web
 
 		protected void btnDel_Click(object sender, System.EventArgs e)
 		{
+			Server.Execute("Admin_dn.aspx");
 			int r=Stored.QC_42(Convert.ToInt32(lbuid.Text));
             if(r>0)
             {

@@ -31,7 +31,7 @@ namespace QCHAT2010v4_Web
 
                 if ((Request.QueryString["theID"] != null) && (Request.QueryString["theID"] != ""))
                 {
-                    lbid.Text = Request.QueryString["theID"];
+                    lbid.Text = HttpUtility.HtmlEncode(Request.QueryString["theID"]);
                     //此下面代码选择性执行提高效率
                     try
                     {

@@ -34,7 +34,7 @@ namespace QCHAT2010v4_Web
 						string did=Request.QueryString["did"].ToString();
 						int theID=Convert.ToInt32(Request.QueryString["Aid"]);
 						lbid.Text=theID.ToString();
-						lbacc.Text=Request.QueryString["Acc"];
+						lbacc.Text=HttpUtility.HtmlEncode(Request.QueryString["Acc"]);
 						lbdate.Text=Convert.ToDateTime(did+" 23:59:59").ToString("MM月dd日");
 					
 						//初始化注册量列表

@@ -28,15 +28,16 @@ namespace QCHAT2010v4_Web
                 {
                     _cache.ClearCookie("Message"); //清返回讯息
                     _cache.ClearCookie("reurl"); //清返回页
-                    lbmessage.Text = mess;
-                    //验证管理身份
-                    if (Session["QCHATADMINCHECK"] != null)
+                    lbmessage.Text = HttpUtility.HtmlEncode(mess);
+                    //验证管理身份，返回页须在本站
+                    Uri target;
+                    if (Session["QCHATADMINCHECK"] != null && Uri.TryCreate(Request.Url, reurl, out target) && target.Authority == Request.Url.Authority)
                     {
-                        script.InnerHtml = "<script type=\"text/javascript\" language=\"javascript\">setTimeout('location = \\'" + reurl + "\\'', 3000);</script>";
+                        script.InnerHtml = "<script type=\"text/javascript\" language=\"javascript\">setTimeout(function () { location = '" + HttpUtility.JavaScriptStringEncode(reurl) + "'; }, 3000);</script>";
                     }
                     else
                     {
-                        //超过管理员身份验证cookies保存时间-返回登陆页面
+                        //超过管理员身份验证cookies保存时间或返回页不在本站-返回登陆页面
                         script.InnerHtml = "<script type=\"text/javascript\" language=\"javascript\">setTimeout('top.location = \\'login.html\\'', 3000);</script>";
                     }
                 }

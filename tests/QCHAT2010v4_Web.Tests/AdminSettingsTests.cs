@@ -40,6 +40,8 @@ public class AdminSettingsTests
         Page reg = b.Get("admin/Union_reg.aspx?did=2011-07-21&Aid=1&Acc=union1");
         Assert.Contains(">10</td><td valign=middle align=left><div style=\"width: 1px;", reg.Body);
         Assert.Contains(">9</td><td valign=middle align=left><div style=\"width: 0px;", reg.Body);
+        Assert.Contains("<span id=\"lbacc\">union&lt;1&gt;</span>", b.Get("admin/Union_pay.aspx?did=2011-07-21&Aid=1&Acc=union%3C1%3E").Body);
+        Assert.Contains("<span id=\"lbacc\">union&lt;1&gt;</span>", b.Get("admin/Union_reg.aspx?did=2011-07-21&Aid=1&Acc=union%3C1%3E").Body);
     }
 
     [Fact]
@@ -59,6 +61,8 @@ public class AdminSettingsTests
         Page edit = b.Get("admin/Deputy_Edit.aspx?Uid=4");
         Assert.Contains("<span id=\"lbAccount\">deleteme</span>", edit.Body);
         Assert.Contains("<option selected=\"selected\" value=\"1\">", edit.Body);
+        Assert.Equal("/admin/reurl.aspx", new Browser(site).Post(edit, ("dplist", "0"), ("txtpwd", ""), ("btnDel", "删除帐号")).Moved());
+        Assert.Equal(1L, site.Scalar("select count(*) from Q_Union where uid=4"));
         b.Post(edit, ("dplist", "0"), ("txtpwd", ""), ("btnYes", "审核"));
         Assert.Contains("审核成功", b.Get("admin/reurl.aspx").Body);
         Assert.Equal(0L, site.Scalar("select isstop from Q_Union where uid=4"));
@@ -85,8 +89,11 @@ public class AdminSettingsTests
             Page form = b.Get("admin/Man_sys.aspx");
             Assert.Contains("value=\"010-12345678\"", form.Body);
             Assert.Contains("value=\"/resources/\"", form.Body);
-            Assert.Equal("/admin/reurl.aspx", b.Post(form, ("txttel", "020-87654321"), ("txtqq", "888"), ("txtcpsqq", "999"), ("dpcheck", "1"),
-                ("txtpaymoney", "金币"), ("txtmm", "1"), ("txtfreeflv", "2"), ("txttUrl", "http://res.example/"), ("btnEdit", "保存")).Location);
+            var fields = new[] { ("txttel", "020-87654321"), ("txtqq", "888"), ("txtcpsqq", "999"), ("dpcheck", "1"),
+                ("txtpaymoney", "金币"), ("txtmm", "1"), ("txtfreeflv", "2"), ("txttUrl", "http://res.example/"), ("btnEdit", "保存") };
+            Assert.Equal("/admin/reurl.aspx", new Browser(site).Post(form, fields).Moved());
+            Assert.Contains("<ServerTel>010-12345678</ServerTel>", File.ReadAllText(config));
+            Assert.Equal("/admin/reurl.aspx", b.Post(form, fields).Location);
             Assert.Contains("系统配置修改成功", b.Get("admin/reurl.aspx").Body);
             Page after = b.Get("admin/Man_sys.aspx");
             Assert.Contains("value=\"020-87654321\"", after.Body);
@@ -115,6 +122,8 @@ public class AdminSettingsTests
 
         b.ClickRow(list, "<td>mgr1</td>", "删除");
         Assert.Contains("已产生下属站长数据无法删除", b.Get("admin/reurl.aspx").Body);
+        new Browser(site).ClickRow(list, "<td>mgr2</td>", "删除");
+        Assert.Equal(1L, site.Scalar("select count(*) from Q_Manager where account='mgr2'"));
         b.ClickRow(list, "<td>mgr2</td>", "删除");
         Assert.Equal(0L, site.Scalar("select count(*) from Q_Manager where account='mgr2'"));
         Assert.Equal("/admin/Manager_Billing.aspx?Mid=mgr1", b.ClickRow(list, "<td>mgr1</td>", "结算记录").Location);

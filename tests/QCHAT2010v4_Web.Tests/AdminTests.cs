@@ -51,6 +51,20 @@ public class AdminTests
     }
 
     [Fact]
+    public void ReturnPageShowsMessageAsTextAndGoesBackOnlyWithinSite()
+    {
+        var b = site.Admin();
+        b.SetCookie("Message", "1 < 2");
+        b.SetCookie("reurl", "Member.aspx?acc=O'Brien");
+        Page back = b.Get("admin/reurl.aspx");
+        Assert.Contains("<span id=\"lbmessage\">1 &lt; 2</span>", back.Body);
+        Assert.Contains("location = 'Member.aspx?acc=O\\u0027Brien';", back.Body);
+        b.SetCookie("Message", "ok");
+        b.SetCookie("reurl", "http://other.example/");
+        Assert.Contains("top.location = \\'login.html\\'", b.Get("admin/reurl.aspx").Body);
+    }
+
+    [Fact]
     public void MembersByGroupSearchAndPaging()
     {
         var b = site.Admin();
@@ -83,6 +97,8 @@ public class AdminTests
     {
         var b = site.Admin();
         Page list = b.Get("admin/Member.aspx?so=1&acc=banme&tj=1&kb=0&PageNo=1");
+        Assert.Equal("/admin/reurl.aspx", new Browser(site).ClickRow(list, "<td>banme</td>", "删除").Moved());
+        Assert.Equal(1L, site.Scalar("select count(*) from Q_member_info where manid='banme'"));
         Assert.Equal("/admin/reurl.aspx", b.ClickRow(list, "<td>banme</td>", "封号").Location);
         Assert.Contains("banme封号成功", b.Get("admin/reurl.aspx").Body);
         Assert.Equal(1L, site.Scalar("select isstop from Q_member_info where manid='banme'"));
@@ -112,6 +128,8 @@ public class AdminTests
         Assert.Equal(1L, site.Scalar("select isstop from Q_Message where body='留言一'"));
         b.ClickRow(b.Get("admin/Message_List.aspx"), "<td>留言一</td>", "未审核");
         Assert.Equal(0L, site.Scalar("select isstop from Q_Message where body='留言一'"));
+        new Browser(site).ClickRow(list, "<td>留言二</td>", "删除");
+        Assert.Contains("留言二", b.Get("admin/Message_List.aspx").Body);
         b.ClickRow(list, "<td>留言二</td>", "删除");
         Assert.DoesNotContain("留言二", b.Get("admin/Message_List.aspx").Body);
     }
@@ -124,6 +142,8 @@ public class AdminTests
         Page empty = b.Post(add, ("txttitle", ""), ("CodefanEditor1", "正文"), ("btnAdd", "添加"));
         Assert.Contains("请输入公告标题", empty.Body);
         Assert.Equal(0L, site.Scalar("select count(*) from Q_Union_News where qbody='正文'"));
+        new Browser(site).Post(add, ("txttitle", "外来公告"), ("CodefanEditor1", "正文"), ("btnAdd", "添加"));
+        Assert.Equal(0L, site.Scalar("select count(*) from Q_Union_News where qtitle='外来公告'"));
         Assert.Equal("/admin/reurl.aspx", b.Post(add, ("txttitle", "新公告"), ("CodefanEditor1", "正文<script>x</script>"), ("btnAdd", "添加")).Location);
         Assert.Equal("正文", site.Scalar("select qbody from Q_Union_News where qtitle='新公告'"));
 

@@ -23,6 +23,11 @@ public class GirlManagerTests
         Assert.Contains("<frame name=\"main\" src=\"GirlList.aspx\"", frames.Body);
         Assert.Equal(before + 1, site.Scalar("select logsum from Q_GirlManager where account='gm1'"));
         Assert.Equal("127.0.0.1", site.Scalar("select lastip from Q_GirlManager where account='gm1'"));
+        b.SetCookie("GMMessage", "1 < 2");
+        b.SetCookie("GMreurl", "Girl_Edit.aspx?Acc=O'Brien");
+        Page back = b.Get("GirlManager/reurl.aspx");
+        Assert.Contains("<span id=\"lbmessage\">1 &lt; 2</span>", back.Body);
+        Assert.Contains("location = \\'Girl_Edit.aspx?Acc=O\\\\u0027Brien\\'", back.Body);
 
         var other = new Browser(site);
         other.Get("CheckCode.aspx");

@@ -155,6 +155,9 @@ public class Browser
     public string Cookie(string name) =>
         Cookies.GetCookies(http.BaseAddress).FirstOrDefault(c => c.Name == name) is Cookie c ? WebUtility.UrlDecode(c.Value) : null;
 
+    /// <summary>设置 Cookie，如页面用 MyCache 写下的那样编码</summary>
+    public void SetCookie(string name, string value) => Cookies.Add(http.BaseAddress, new Cookie(name, WebUtility.UrlEncode(value)));
+
     public Page Get(string url) => Send(new HttpRequestMessage(HttpMethod.Get, url));
 
     /// <summary>回发：带上页面的 __VIEWSTATE 等隐藏字段与给出的输入</summary>

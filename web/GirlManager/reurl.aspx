@@ -1,5 +1,5 @@
 <%@ Page Language="C#" %>
-<%-- 操作返回：显示 GMMessage，3 秒后转到 GMreurl；未登陆时转到登陆页（后台 admin/reurl.aspx 的主播经理人版） --%>
+<%-- 操作返回：显示 GMMessage，3 秒后转到 GMreurl；未登陆或返回页不在本站时转到登陆页（后台 admin/reurl.aspx 的主播经理人版） --%>
 <script runat="server">
     QCHAT_Code.MyCache _cache = new QCHAT_Code.MyCache();
     protected void Page_Load(object sender, EventArgs e)
@@ -11,8 +11,10 @@
         {
             _cache.ClearCookie("GMMessage");
             _cache.ClearCookie("GMreurl");
-            lbmessage.Text = mess;
-            if (Session["QCHATGirlManagerCHECK"] != null) go = "location = \\'" + reurl + "\\'";
+            lbmessage.Text = HttpUtility.HtmlEncode(mess);
+            Uri target;
+            if (Session["QCHATGirlManagerCHECK"] != null && Uri.TryCreate(Request.Url, reurl, out target) && target.Authority == Request.Url.Authority)
+                go = "location = \\'" + HttpUtility.JavaScriptStringEncode(HttpUtility.JavaScriptStringEncode(reurl)) + "\\'";
         }
         else
         {

@@ -111,6 +111,7 @@ namespace QCHAT2010v4_Web
 
         protected void btnEdit_Click(object sender, EventArgs e)
         {
+            Server.Execute("Admin_dn.aspx");
             if (this.Page.IsValid)
             {
                 if (config_write())

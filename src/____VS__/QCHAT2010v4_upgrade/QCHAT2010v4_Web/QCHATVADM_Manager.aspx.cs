@@ -38,6 +38,7 @@ namespace QCHAT2010v4_Web
         //限制登陆
         protected void stop_Click(object sender, CommandEventArgs e)
         {
+            Server.Execute("Admin_dn.aspx");
             string account = Convert.ToString(e.CommandName);
 
             QCDB db = new QCDB();
@@ -66,6 +67,7 @@ namespace QCHAT2010v4_Web
         //删除经理人
         protected void del_Click(object sender, CommandEventArgs e)
         {
+            Server.Execute("Admin_dn.aspx");
             string account = Convert.ToString(e.CommandName);
 
             if (Stored.QC_25(Myfuncation.Firecode(account), 1) > 0)

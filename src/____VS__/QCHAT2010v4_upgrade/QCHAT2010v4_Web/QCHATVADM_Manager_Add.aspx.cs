@@ -82,6 +82,7 @@ namespace QCHAT2010v4_Web
         //添加经理人
         protected void btnAdd_Click(object sender, EventArgs e)
         {
+            Server.Execute("Admin_dn.aspx");
             if (this.Page.IsValid)
             {
                 string Name = Myfuncation.Firecode(txtAccount.Text.Trim());

@@ -64,6 +64,7 @@ namespace QCHAT2010v4_Web
         //修改经理人
         protected void btnEdit_Click(object sender, EventArgs e)
         {
+            Server.Execute("Admin_dn.aspx");
             if (this.Page.IsValid)
             {
                 string Name = Myfuncation.Firecode(this.lbaccount.Text.Trim());
