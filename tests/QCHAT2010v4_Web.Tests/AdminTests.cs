@@ -35,8 +35,8 @@ public class AdminTests
         b.BackLogin("admin", "admin", "wrong");
         Assert.Contains("帐号或密码不正确", b.Get("admin/reurl.aspx").Body);
         string code = b.CheckCode();
-        b.PostForm("admin/Default.aspx", ("LoginID", "admin"), ("LoginPWD", "wrong"), ("LogCode", code));
-        b.PostForm("admin/Default.aspx", ("LoginID", "admin"), ("LoginPWD", "admin888"), ("LogCode", code));
+        b.BackLogin("admin", "admin", "wrong", code);
+        b.BackLogin("admin", "admin", "admin888", code);
         Assert.Contains("您输入的验证码不正确", b.Get("admin/reurl.aspx").Body);
         Assert.Equal("/admin/login.html", b.Get("admin/Default.aspx").Location);
 

@@ -39,8 +39,8 @@ public class GirlManagerTests
         Assert.Contains("您输入的帐密不正确或帐号被限制", refused.Body);
         Assert.Contains("top.location = \\'login.html\\'", refused.Body);
         string code = other.CheckCode();
-        other.PostForm("GirlManager/Default.aspx", ("LoginID", "gm1"), ("LoginPWD", "wrong"), ("LogCode", code));
-        other.PostForm("GirlManager/Default.aspx", ("LoginID", "gm1"), ("LoginPWD", "pass123"), ("LogCode", code));
+        other.BackLogin("GirlManager", "gm1", "wrong", code);
+        other.BackLogin("GirlManager", "gm1", "pass123", code);
         Assert.Contains("您输入的验证码不正确", other.Get("GirlManager/reurl.aspx").Body);
         Assert.Equal("/GirlManager/login.html", other.Get("GirlManager/Default.aspx").Location);
         Assert.Equal("/GirlManager/reurl.aspx", other.Get("GirlManager/Exchange_Query.aspx").Moved());

@@ -47,8 +47,8 @@ public class MemberPagesTests
         Assert.Contains("请输入密码", empty.Body);
 
         string code = b.CheckCode();
-        Assert.Contains("用户名密码错误", b.Post(home, ("UserName", "tom"), ("PassWord", "wrong"), ("thecode", code), ("ibtnyes.x", "1"), ("ibtnyes.y", "1")).Body);
-        Assert.Contains("您输入的验证码不正确", b.Post(home, ("UserName", "tom"), ("PassWord", "pass123"), ("thecode", code), ("ibtnyes.x", "1"), ("ibtnyes.y", "1")).Body);
+        Assert.Contains("用户名密码错误", b.MemberLogin("tom", "wrong", code: code).Body);
+        Assert.Contains("您输入的验证码不正确", b.MemberLogin("tom", "pass123", code: code).Body);
     }
 
     [Fact]

@@ -206,14 +206,14 @@ public class Browser
         return Get("TestCheckCode.aspx").Body;
     }
 
-    /// <summary>后台登陆（admin 或 GirlManager）：取验证码后提交 login.html 的表单</summary>
-    public Page BackLogin(string folder, string account, string password) =>
-        PostForm(folder + "/Default.aspx", ("LoginID", account), ("LoginPWD", password), ("LogCode", CheckCode()));
+    /// <summary>后台登陆（admin 或 GirlManager）：取验证码（或用给出的）后提交 login.html 的表单</summary>
+    public Page BackLogin(string folder, string account, string password, string code = null) =>
+        PostForm(folder + "/Default.aspx", ("LoginID", account), ("LoginPWD", password), ("LogCode", code ?? CheckCode()));
 
-    /// <summary>会员登陆：取验证码后回发首页的登陆按钮</summary>
-    public Page MemberLogin(string account, string password, string url = "Default.aspx")
+    /// <summary>会员登陆：取验证码（或用给出的）后回发首页的登陆按钮</summary>
+    public Page MemberLogin(string account, string password, string url = "Default.aspx", string code = null)
     {
         Page home = Get(url);
-        return Post(home, ("UserName", account), ("PassWord", password), ("thecode", CheckCode()), ("ibtnyes.x", "5"), ("ibtnyes.y", "5"));
+        return Post(home, ("UserName", account), ("PassWord", password), ("thecode", code ?? CheckCode()), ("ibtnyes.x", "5"), ("ibtnyes.y", "5"));
     }
 }
