@@ -12,7 +12,7 @@
             _cache.ClearCookie("GMMessage");
             _cache.ClearCookie("GMreurl");
             lbmessage.Text = HttpUtility.HtmlEncode(mess);
-            Uri target;
+            Uri target;//go 放进 setTimeout 的字符串里的字符串：返回页转义两层
             if (Session["QCHATGirlManagerCHECK"] != null && Uri.TryCreate(Request.Url, reurl, out target) && target.Authority == Request.Url.Authority)
                 go = "location = \\'" + HttpUtility.JavaScriptStringEncode(HttpUtility.JavaScriptStringEncode(reurl)) + "\\'";
         }
