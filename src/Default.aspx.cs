@@ -152,7 +152,7 @@ namespace QCHAT2010v4_Web
                             mydt.Clear();
                             mydt.Dispose();
                             string rurl = "";
-                            if (Convert.ToString(Request.QueryString["rurl"]) == "" || Convert.ToString(Request.QueryString["rurl"]) == null)
+                            if (Request.QueryString["rurl"] == "" || Request.QueryString["rurl"] == null)
                             {
                                 if (mytips != "")
                                 {
@@ -165,7 +165,7 @@ namespace QCHAT2010v4_Web
                             }
                             else
                             {
-                                rurl = Request.QueryString["rurl"].ToString();
+                                rurl = Request.QueryString["rurl"];
                                 if (mytips != "")
                                 {
                                     Uri target;//只转向 http 地址，写入脚本前转义

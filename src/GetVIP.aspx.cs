@@ -21,8 +21,8 @@ namespace QCHAT2010v4_Web
                 }
                 else
                 {
-                    string payid = Request.QueryString["payid"].ToString();
-                    string gid = Request.QueryString["gid"].ToString();
+                    string payid = Request.QueryString["payid"];
+                    string gid = Request.QueryString["gid"];
                     QCDB okmy = new QCDB();
                     if (okmy.GetCount("select count(*) from Q_girl_info where girlid='" + gid.Replace("'", "''") + "'") == 0)
                     {

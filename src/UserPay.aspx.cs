@@ -78,7 +78,7 @@ namespace QCHAT2010v4_Web
                     account = _cache.GetSession("qchat2009userloginck");
                     double m = dbclass.checkmoney(moneytype.ToString());
                     string money = Convert.ToString(m);
-                    string sign = Myfuncation.Encrypt(account + Convert.ToString(money) + my.PaymentKey, 1);
+                    string sign = Myfuncation.Encrypt(account + money + my.PaymentKey, 1);
                     string payurl = my.PaymentURL + "?account=" + account + "&money=" + money + "&paytype=" + payclass + "&sign=" + sign;
                     Response.Redirect(payurl,false);
                     return;

@@ -57,8 +57,6 @@ namespace QCHAT2010v4_Web
                         _KEY = Set.onezfMD5;
                     }
                     string type = "13";
-                    string cardNo = cardno;
-                    string pass = cardpwd;
                     string amount = dpmoney.SelectedValue;
                     string _callback = my.weburl + "/pay/CallBack.aspx";
                     if (my.CallBackURL != "")
@@ -77,7 +75,7 @@ namespace QCHAT2010v4_Web
                     int code = Stored.QC_O1(_orderid, _acc, Convert.ToInt16(amount), "", 2, Request.UserHostAddress, _vipgirl);
                     if (code > 0)
                     {
-                        string parm = "type=" + type + "&parter=" + _ID + "&cardno=" + cardNo + "&cardpwd=" + pass + "&value=" + amount + "&restrict=0&orderid=" + _orderid + "&callbackurl=" + _callback;
+                        string parm = "type=" + type + "&parter=" + _ID + "&cardno=" + cardno + "&cardpwd=" + cardpwd + "&value=" + amount + "&restrict=0&orderid=" + _orderid + "&callbackurl=" + _callback;
                         string sign = System.Web.Security.FormsAuthentication.HashPasswordForStoringInConfigFile(parm + _KEY, "MD5").ToLower();
                         string baseurl = System.Configuration.ConfigurationManager.AppSettings["cardURL"];
                         //卡号密码以表单 POST 提交，不写进转向地址

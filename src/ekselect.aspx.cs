@@ -26,7 +26,7 @@ namespace QCHAT2010v4_Web
                 if (Request["pay"] != null)
                 {
                     string _acc = _cache.GetSession("qchat2009userloginck");
-                    double fee = dbclass.checkmoney(Request["pay"].ToString().Trim());
+                    double fee = dbclass.checkmoney(Request["pay"].Trim());
                     string money = fee.ToString();
                     this.lbacc.Text = "[当前充值帐号：" + _acc + "] &nbsp;充值金额："+money+"元";
                    
@@ -48,7 +48,7 @@ namespace QCHAT2010v4_Web
                 {
                     //从session里获取用户名
                     string _acc = _cache.GetSession("qchat2009userloginck");
-                    string _pay = Request["pay"].ToString().Trim();
+                    string _pay = Request["pay"].Trim();
                     //检查选择的金额是否正确
                     double fee = dbclass.checkmoney(_pay);
                     if (fee > 0)

@@ -54,8 +54,7 @@ namespace QCHAT2010v4_Web.GirlManager
 		
             Server.Execute("GirlManager_dn.aspx");
 			string id=System.Convert.ToString(e.CommandName);
-			int n=0;
-			n=Stored.QC_49(id);
+			int n=Stored.QC_49(id);
 			if(n>0)
 			{
                 _cache.SaveCookie("GMMessage", "恭喜，提交主播兑点申请成功！正在返回…", 1.0);

@@ -58,8 +58,7 @@ namespace QCHAT2010v4_Web
                 QCDB qcdb = new QCDB();
                 String sql = "select count(*) from Q_member_info where datediff(hh,Regdate,'" + rhour + "')=0 and uid=" + uid;
 
-                String count1 = qcdb.GetCount(sql).ToString();
-                return count1;
+                return qcdb.GetCount(sql).ToString();
             }
             catch
             {

@@ -29,7 +29,6 @@ namespace QCHAT2010v4_Web
 				
                 try
                 {
-				    QCDB qcdb=new QCDB(); 
 				    int mid=Convert.ToInt32(Request.QueryString["Mid"]);
 				    BindbyMG(mid);
                 }

@@ -39,7 +39,7 @@ namespace QCHAT2010v4_Web
                             string acc = QCHAT_Code.Myfuncation.Firecode(Request.QueryString["acc"]);
                             string tj = QCHAT_Code.Myfuncation.Firecode(Request.QueryString["tj"]);
                             string kb = QCHAT_Code.Myfuncation.Firecode(Request.QueryString["kb"]);
-                            switch ((string)tj)
+                            switch (tj)
                             {
                                 case "1":
                                     tj = ">";
@@ -184,7 +184,7 @@ namespace QCHAT2010v4_Web
 
             MyPaper1.RecordCount = qd.GetCount(sql0);
             string zFlag = "1";
-            switch ((string)tj)
+            switch (tj)
             {
                 case ">":
                     zFlag = "1";
@@ -271,7 +271,7 @@ namespace QCHAT2010v4_Web
                 {
                     int kb = Convert.ToInt32(txtkb.Text.Trim());
                     string tj = ">";
-                    switch ((string)dp1.SelectedValue)
+                    switch (dp1.SelectedValue)
                     {
                         case ">":
                             tj = "1";

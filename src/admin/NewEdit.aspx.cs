@@ -55,7 +55,7 @@ namespace QCHAT2010v4_Web
         protected void btnAdd_Click(object sender, System.EventArgs e)
         {
             Server.Execute("Admin_dn.aspx");
-            if (Page.IsValid == true)
+            if (Page.IsValid)
             {
                 string title = QCHAT_Code.Myfuncation.Firecode(txttitle.Text.Trim());
                 string body = QCHAT_Code.Myfuncation.Firebody(CodefanEditor1.Text);

@@ -59,10 +59,8 @@ namespace QCHAT2010v4_Web
             string accText = SqlText(Acc);
             string beginText = SqlText(begin);
             string endText = SqlText(end);
-            string sql = "";
-            string sql0 = "";
-            sql = "select A.orderid,A.manid,A.dealamount,B.ctitle,A.ordertime,A.dealId,A.payip,A.payStatus,D.hostTitel as fz,C.uid from Q_Order A,Q_Order_class B,Q_member_info C,Q_Host_Class D where A.manid=C.manid and C.hostid=D.hid and A.cid=B.cid and A.payStatus=0 and C.hostid=" + hostid + " order by A.ordertime Desc";
-            sql0 = "select count(*) from Q_Order A,Q_Order_class B,Q_member_info C,Q_Host_Class D where A.manid=C.manid and C.hostid=D.hid and A.cid=B.cid and C.hostid=" + hostid + " and A.payStatus=0";
+            string sql = "select A.orderid,A.manid,A.dealamount,B.ctitle,A.ordertime,A.dealId,A.payip,A.payStatus,D.hostTitel as fz,C.uid from Q_Order A,Q_Order_class B,Q_member_info C,Q_Host_Class D where A.manid=C.manid and C.hostid=D.hid and A.cid=B.cid and A.payStatus=0 and C.hostid=" + hostid + " order by A.ordertime Desc";
+            string sql0 = "select count(*) from Q_Order A,Q_Order_class B,Q_member_info C,Q_Host_Class D where A.manid=C.manid and C.hostid=D.hid and A.cid=B.cid and C.hostid=" + hostid + " and A.payStatus=0";
             if (Acc != "" && begin != "" && end != "")
             {
                 sql = "select A.orderid,A.manid,A.dealamount,B.ctitle,A.ordertime,A.dealId,A.payip,A.payStatus,D.hostTitel as fz,C.uid from Q_Order A,Q_Order_class B,Q_member_info C,Q_Host_Class D where A.manid=C.manid and C.hostid=D.hid and A.cid=B.cid and A.manid='" + accText + "' and DATEDIFF(d,A.ordertime, '" + beginText + "')<=0 and DATEDIFF(d,A.ordertime, '" + endText + "')>=0 and A.payStatus=0 and C.hostid=" + hostid + " order by A.ordertime Desc";

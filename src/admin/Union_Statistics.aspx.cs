@@ -73,7 +73,7 @@ namespace QCHAT2010v4_Web
 
             System.DateTime regtime = System.Convert.ToDateTime(db.GetExecuteScalar("select regtime from Q_Union where uid=" + theID)); //注册日期
             System.DateTime now = DateTime.Now;
-            System.DateTime endday = System.Convert.ToDateTime(now.ToString("yyyy-MM-dd") + " 23:59:59"); ; //截止日期
+            System.DateTime endday = System.Convert.ToDateTime(now.ToString("yyyy-MM-dd") + " 23:59:59"); //截止日期
 
             //输入了时间起止日期的根据时间作为条件
             if (begin != "" && end != "")

@@ -35,7 +35,7 @@ namespace QCHAT2010v4_Web
                 {
                     try
                     {
-                        string did = Request.QueryString["did"].ToString();
+                        string did = Request.QueryString["did"];
                         int theID = Convert.ToInt32(Request.QueryString["Aid"]);
                         lbid.Text = theID.ToString();
                         lbacc.Text = HttpUtility.HtmlEncode(Request.QueryString["Acc"]);

@@ -31,7 +31,7 @@ namespace QCHAT2010v4_Web
 				{
 					try
 					{
-						string did=Request.QueryString["did"].ToString();
+						string did=Request.QueryString["did"];
 						int theID=Convert.ToInt32(Request.QueryString["Aid"]);
 						lbid.Text=theID.ToString();
 						lbacc.Text=HttpUtility.HtmlEncode(Request.QueryString["Acc"]);
@@ -78,9 +78,7 @@ namespace QCHAT2010v4_Web
 				string txtdt=dt+" "+h+":00:00";
 				QCDB db=new QCDB();
 				string sql="select count(*) from Q_member_info where datediff(hh,Regdate,'"+txtdt+"')=0 and uid="+uid;
-				string hcount=db.GetCount(sql).ToString();
-
-				return hcount;
+				return db.GetCount(sql).ToString();
 			}
 			catch
 			{
