@@ -135,8 +135,8 @@ namespace QCHAT2010v4_Web
                     isvipgirl = _cache.GetSession("isvipgirl");
                     _cache.DelSession("isvipgirl");
                 }
-                int dt1 = QCHAT_Code.Stored.QC_O1(out_trade_no, account, money, moneytype.ToString(), 1, Request.UserHostAddress, isvipgirl);
-                if (dt1 > 0)
+                int code = QCHAT_Code.Stored.QC_O1(out_trade_no, account, money, moneytype.ToString(), 1, Request.UserHostAddress, isvipgirl);
+                if (code > 0)
                 {
                     Response.Redirect(url, false);
                 }

@@ -15,12 +15,12 @@ namespace QCHAT2010v4_Web
         {
             if (!this.Page.IsPostBack)
             {//IP地址判断钱挡是否被封
-                GetServerSet my = new GetServerSet();
-                string myip = my.stopip;
-                if (myip != "")
+                GetServerSet serverset = new GetServerSet();
+                string stopip = serverset.stopip;
+                if (stopip != "")
                 {//代表存储了数据库 读 阻止IP地址段
                     string ip = Request.UserHostAddress;//获取客户端的ip地址
-                    string[] arrypars = myip.Split('|');
+                    string[] arrypars = stopip.Split('|');
                     for(int i=0;i<arrypars.Length;i++)
                     {
                         if (arrypars[i] != "" && ip.Replace(arrypars[i], "") != ip)

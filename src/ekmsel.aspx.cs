@@ -52,9 +52,9 @@ namespace QCHAT2010v4_Web
                     }
                     if (string.IsNullOrEmpty(_ID) || string.IsNullOrEmpty(_KEY))
                     {
-                        GetServerSet Set = new GetServerSet();
-                        _ID = Set.onezfID;
-                        _KEY = Set.onezfMD5;
+                        GetServerSet serverset = new GetServerSet();
+                        _ID = serverset.onezfID;
+                        _KEY = serverset.onezfMD5;
                     }
                     string type = "13";
                     string amount = dpmoney.SelectedValue;

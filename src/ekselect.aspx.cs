@@ -68,9 +68,9 @@ namespace QCHAT2010v4_Web
                         }
                         if (string.IsNullOrEmpty(_ID) || string.IsNullOrEmpty(_KEY))
                         {
-                            GetServerSet Set = new GetServerSet();
-                            _ID = Set.onezfID;
-                            _KEY = Set.onezfMD5;
+                            GetServerSet serverset = new GetServerSet();
+                            _ID = serverset.onezfID;
+                            _KEY = serverset.onezfMD5;
                         }
                         string type = Request.Form["chargetype"];
                         string value = fee.ToString();
@@ -97,8 +97,8 @@ namespace QCHAT2010v4_Web
                                 //MD5加密校验                     
                                 String parm = "parter=" + _ID + "&type=" + type + "&value=" + value + "&orderid=" + _orderid + "&callbackurl=" + _callback;
                                 String sign = System.Web.Security.FormsAuthentication.HashPasswordForStoringInConfigFile(parm + _KEY, "MD5").ToLower();
-                                String nonConvergeURL = System.Configuration.ConfigurationManager.AppSettings["oneZfURL"];
-                                String submitString = nonConvergeURL + "?" + parm + "&sign=" + sign;
+                                String baseurl = System.Configuration.ConfigurationManager.AppSettings["oneZfURL"];
+                                String submitString = baseurl + "?" + parm + "&sign=" + sign;
                                 Response.Redirect(submitString, false);
                             }
                             else

@@ -73,18 +73,18 @@ namespace QCHAT2010v4_Web
 			SqlDataAdapter sda =qcdb.GetDataAdapter(SQLText);
 			sda.Fill(ds,MyPaper1.DataSet_StartIndex,MyPaper1.PageSize,"DuiddList");
 			
-			int a=0;
-			int b=0;
+			int sumpoint=0;
+			int sumrmb=0;
 			for(int i=0;i<ds.Tables[0].Rows.Count;i++)
 			{
 				if(ds.Tables[0].Rows[i]["isstop"].ToString()=="0" && ds.Tables[0].Rows[i]["ezt"].ToString()=="1")
 				{
-					a+=System.Convert.ToInt32(ds.Tables[0].Rows[i]["point"]);
-					b+=System.Convert.ToInt32(ds.Tables[0].Rows[i]["RMB"]);
+					sumpoint+=System.Convert.ToInt32(ds.Tables[0].Rows[i]["point"]);
+					sumrmb+=System.Convert.ToInt32(ds.Tables[0].Rows[i]["RMB"]);
 				}
 			}
 		
-			lbsum.Text="当前页总计已兑换点数:"+a+"V币，已兑换金额:"+b+"元";
+			lbsum.Text="当前页总计已兑换点数:"+sumpoint+"V币，已兑换金额:"+sumrmb+"元";
 
 			this.Repeater1.DataSource = ds;
 			this.Repeater1.DataBind();

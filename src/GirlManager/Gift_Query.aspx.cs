@@ -90,12 +90,12 @@ namespace QCHAT2010v4_Web
 			SqlDataAdapter sda =qcdb.GetDataAdapter(SQLText);
 			sda.Fill(ds,MyPaper1.DataSet_StartIndex,MyPaper1.PageSize,"FlowerList");
 			
-			int a=0;
+			int sumpoint=0;
 			for(int i=0;i<ds.Tables[0].Rows.Count;i++)
 			{
-				a+=System.Convert.ToInt32(ds.Tables[0].Rows[i]["presentPoint"]);
+				sumpoint+=System.Convert.ToInt32(ds.Tables[0].Rows[i]["presentPoint"]);
 			}
-			this.lbsum.Text="当前页礼物点数统计:"+a+"V币";
+			this.lbsum.Text="当前页礼物点数统计:"+sumpoint+"V币";
 		
 			this.Repeater1.DataSource = ds;
 			this.Repeater1.DataBind();

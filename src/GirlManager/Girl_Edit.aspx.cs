@@ -38,26 +38,26 @@ namespace QCHAT2010v4_Web.GirlManager
 					{
 						// 在此处放置初始化页的用户代码
 						QCDB qcdb = new QCDB();
-						string texta=Myfuncation.Firecode(id);
+						string girlid=Myfuncation.Firecode(id);
 						int mg=Convert.ToInt32(qcdb.GetExecuteScalar("select gid from Q_GirlManager where account='"+Session["QCHATGirlManagerCHECK"].ToString()+"'"));
 
-						string SQLText = "select A.manid,A.nickname,B.welcome,B.girlbank,B.codot from Q_member_info A, Q_girl_info B where A.manid=B.girlid and B.isManager="+mg+" and B.girlid='"+texta+"'";
-						DataSet da = qcdb.GetDataSet(SQLText);
+						string SQLText = "select A.manid,A.nickname,B.welcome,B.girlbank,B.codot from Q_member_info A, Q_girl_info B where A.manid=B.girlid and B.isManager="+mg+" and B.girlid='"+girlid+"'";
+						DataSet ds = qcdb.GetDataSet(SQLText);
 
-						lbAccount.Text=texta;
-						txtName.Text = da.Tables[0].Rows[0]["nickname"].ToString();
-						txtnotic.Text = da.Tables[0].Rows[0]["welcome"].ToString();
+						lbAccount.Text=girlid;
+						txtName.Text = ds.Tables[0].Rows[0]["nickname"].ToString();
+						txtnotic.Text = ds.Tables[0].Rows[0]["welcome"].ToString();
 						
-						lbbank.Text = da.Tables[0].Rows[0]["girlbank"].ToString();
-						string co =da.Tables[0].Rows[0]["codot"].ToString();
+						lbbank.Text = ds.Tables[0].Rows[0]["girlbank"].ToString();
+						string co =ds.Tables[0].Rows[0]["codot"].ToString();
 						char[] dot={'&'};
 						string[] pco=co.Split(dot);
 						lbco1.Text=pco[0];
 						lbco2.Text=pco[1];
 						lbco3.Text=pco[2];
 
-						da.Clear();
-						da.Dispose();
+						ds.Clear();
+						ds.Dispose();
 					}
 				}
 				catch

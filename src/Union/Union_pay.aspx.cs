@@ -28,10 +28,10 @@ namespace QCHAT2010v4_Web
                 {
                     try
                     {
-                        String a = Request.QueryString["did"];
+                        String did = Request.QueryString["did"];
                         Int32 uid = Convert.ToInt32(Session["QCHATUNIONID"]);
-                        lbdate.Text = Convert.ToDateTime(a + " 23:59:59").ToString("MM月dd日");
-                        this.paybind(uid, a + " 23:59:59");
+                        lbdate.Text = Convert.ToDateTime(did + " 23:59:59").ToString("MM月dd日");
+                        this.paybind(uid, did + " 23:59:59");
                     }
                     catch
                     {
@@ -55,12 +55,12 @@ namespace QCHAT2010v4_Web
             SqlDataAdapter sda = qcdb.GetDataAdapter(sql);
             DataSet refds = new DataSet();
             sda.Fill(refds, MyPaper1.DataSet_StartIndex, MyPaper1.PageSize, "PayUList");
-            Int32 b = 0;
+            Int32 summoney = 0;
             for (Int32 i = 0; i < refds.Tables[0].Rows.Count; i++)
             {
-                b += Convert.ToInt32(refds.Tables[0].Rows[i]["dealAmount"]);
+                summoney += Convert.ToInt32(refds.Tables[0].Rows[i]["dealAmount"]);
             }
-            lbsum.Text = "当前页总计充值金额:" + b + "元";
+            lbsum.Text = "当前页总计充值金额:" + summoney + "元";
             Repeater1.DataSource = refds;
             Repeater1.DataBind();
             refds.Clear();

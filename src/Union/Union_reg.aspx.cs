@@ -23,16 +23,16 @@ namespace QCHAT2010v4_Web
                 {
                     try
                     {
-                        String a = Request.QueryString["did"];
+                        String did = Request.QueryString["did"];
                         Int32 uid = Convert.ToInt32(Session["QCHATUNIONID"]);
-                        lbdate.Text = Convert.ToDateTime(a + " 23:59:59").ToString("MM月dd日");
+                        lbdate.Text = Convert.ToDateTime(did + " 23:59:59").ToString("MM月dd日");
                         String hb = "<table border=0 cellpadding=4 cellspacing=1 bgcolor=#e8f3fd rules=all style=\"width:100%;border-collapse:collapse;\">";
                         hb += "<tr><th height=22 bgcolor=#F8FBFB scope=col>&nbsp;小时</th><th bgcolor=#F8FBFB scope=col>&nbsp;注册量</th></tr>";
                         String tmphb = "";
                         for (int i = 0; i < 24; i++)
                         {
                             hb += "<tr bgcolor=\"#FFFFFF\" onMouseMove=\"javascript:this.bgColor='#EFEFEF';\"	onMouseOut=\"javascript:this.bgColor='#FFFFFF';\" height=\"22\"><td style=width:60px;>" + i + "</td><td valign=middle align=left>";
-                            tmphb = hbind(i, a , uid);
+                            tmphb = hbind(i, did , uid);
                             hb += "<div style=\"width: " + tmphb + "px; line-height:22px; float:left; background-color:#009900\"></div><div style=\"float:left; line-height:22px; width:50px;\">&nbsp;" + tmphb + "</div>";
                             hb += "</td></tr>";
                         }

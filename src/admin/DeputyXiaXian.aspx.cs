@@ -30,8 +30,8 @@ namespace QCHAT2010v4_Web
                     System.Data.DataSet ds =qcdb.GetDataSet(strSql);
                     if(ds.Tables[0].Rows.Count>0)
                     {
-                        GetServerSet getser = new GetServerSet();
-                        double cpsbd=getser.cpsbd*100;
+                        GetServerSet serverset = new GetServerSet();
+                        double cpsbd=serverset.cpsbd*100;
                         string cpsbdper=cpsbd.ToString();
                         string outStr="";
                         outStr+="<table width=\"100%\" border=\"0\" cellpadding=\"1\" cellspacing=\"1\" align=\"center\" class=\"tbtitle\" style=\"background:#e8f3fd\">";

@@ -30,8 +30,8 @@ namespace QCHAT2010v4_Web
                     //开始读取
                     try
                     {
-                        string Manger = Myfuncation.Firecode(Request.QueryString["Mid"]);//反斜杠
-                        paybind(Manger);
+                        string manager = Myfuncation.Firecode(Request.QueryString["Mid"]);//反斜杠
+                        paybind(manager);
                     }
                     catch
                     { }
@@ -44,13 +44,13 @@ namespace QCHAT2010v4_Web
         }
 
         //下属站记录
-        protected void paybind(string Manger)
+        protected void paybind(string manager)
         {
             QCDB _qcdb = new QCDB();
-            string sql = "select A.bid,A.account,A.bpmoney,A.bdmoney,A.btimeadd,A.btimeover,A.bzt,A.babout from Q_Union_Billing A,Q_Union B where A.uid=B.uid and B.isManager='" + Manger + "' order by A.bid Desc";
-            string sqlCount = "select count(*) from Q_Union_Billing A,Q_Union B where A.uid=B.uid and B.isManager='" + Manger + "'";//统计
+            string sql = "select A.bid,A.account,A.bpmoney,A.bdmoney,A.btimeadd,A.btimeover,A.bzt,A.babout from Q_Union_Billing A,Q_Union B where A.uid=B.uid and B.isManager='" + manager + "' order by A.bid Desc";
+            string sqlCount = "select count(*) from Q_Union_Billing A,Q_Union B where A.uid=B.uid and B.isManager='" + manager + "'";//统计
             MyPaper1.RecordCount = _qcdb.GetCount(sqlCount);
-            MyPaper1.PageUrl = "?Mid=" + Manger + "&";
+            MyPaper1.PageUrl = "?Mid=" + manager + "&";
             DataSet ds = new DataSet();
 
             SqlDataAdapter da = _qcdb.GetDataAdapter(sql);

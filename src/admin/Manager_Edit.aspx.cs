@@ -32,13 +32,13 @@ namespace QCHAT2010v4_Web
 
                 if (Request.QueryString["Mid"] != null && Request.QueryString["Mid"] != "")
                 {
-                    string Manger = Myfuncation.Firecode(Request.QueryString["Mid"]);//反斜杠
+                    string manager = Myfuncation.Firecode(Request.QueryString["Mid"]);//反斜杠
 
                     QCDB db = new QCDB();
-                    string sql1 = "select count(*) from Q_Manager where account='" + Manger + "'";
+                    string sql1 = "select count(*) from Q_Manager where account='" + manager + "'";
                     if (db.GetCount(sql1) > 0)
                     {
-                        this.lbaccount.Text = Manger;
+                        this.lbaccount.Text = manager;
                     }
                     else
                     {

@@ -215,16 +215,16 @@ namespace QCHAT2010v4_Web
             string acc = QCHAT_Code.Myfuncation.Firecode(Convert.ToString(e.CommandName));
             QCHAT_Code.QCDB qd = new QCHAT_Code.QCDB();
             string sql1 = "select isstop from Q_member_info where manid='" + SqlText(acc) + "'";
-            int ss = 0;
-            string tb = "解封";
+            int isstop = 0;
+            string text = "解封";
             if (qd.GetExecuteScalar(sql1) == "0")
             {
-                ss = 1;
-                tb = "封号";
+                isstop = 1;
+                text = "封号";
             }
-            if (QCHAT_Code.Stored.QC_39(acc, ss) > 0)
+            if (QCHAT_Code.Stored.QC_39(acc, isstop) > 0)
             {
-                _cache.SaveCookie("Message", "恭喜，" + acc + tb + "成功！正在返回…", 1);
+                _cache.SaveCookie("Message", "恭喜，" + acc + text + "成功！正在返回…", 1);
                 _cache.SaveCookie("reurl", Request.Url.ToString(), 1);
                 Response.Redirect("reurl.aspx");
             }

@@ -43,16 +43,16 @@ namespace QCHAT2010v4_Web
             int pid = Convert.ToInt32(e.CommandName);
             QCHAT_Code.QCDB qd = new QCHAT_Code.QCDB();
             string sql1 = "select isstop from Q_Message where pid='" + pid + "'";
-            int ss = 0;
-            string tb = "审核";
+            int isstop = 0;
+            string text = "审核";
             if (qd.GetExecuteScalar(sql1) == "0")
             {
-                ss = 1;
-                tb = "审核不通过";
+                isstop = 1;
+                text = "审核不通过";
             }
-            if (QCHAT_Code.Stored.QC_37(pid, ss, 1) > 0)
+            if (QCHAT_Code.Stored.QC_37(pid, isstop, 1) > 0)
             {
-                _cache.SaveCookie("Message", "恭喜，本条留言" + tb + "成功！正在返回…", 1);
+                _cache.SaveCookie("Message", "恭喜，本条留言" + text + "成功！正在返回…", 1);
                 _cache.SaveCookie("reurl", Request.Url.ToString(), 1);
                 Response.Redirect("reurl.aspx");
             }

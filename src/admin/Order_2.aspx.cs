@@ -106,17 +106,17 @@ namespace QCHAT2010v4_Web
             DataSet ds = new DataSet();
             SqlDataAdapter adp = db.GetDataAdapter(sql);
             adp.Fill(ds, MyPaper1.DataSet_StartIndex, MyPaper1.PageSize, "Pay2List");
-            int ab = 0;
-            int abc = 0;
+            int sumpoint = 0;
+            int summoney = 0;
             for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
             {
                 if (ds.Tables[0].Rows[i]["isstop"].ToString() == "0")
                 {
-                    ab = ab + Convert.ToInt32(ds.Tables[0].Rows[i]["point"]);
-                    abc = abc + Convert.ToInt32(ds.Tables[0].Rows[i]["paymoney"]);
+                    sumpoint = sumpoint + Convert.ToInt32(ds.Tables[0].Rows[i]["point"]);
+                    summoney = summoney + Convert.ToInt32(ds.Tables[0].Rows[i]["paymoney"]);
                 }
             }
-            lbsum.Text = "当前页总计充值点数:" + ab + "K币，充值金额:" + abc + "元";
+            lbsum.Text = "当前页总计充值点数:" + sumpoint + "K币，充值金额:" + summoney + "元";
             Repeater1.DataSource = ds;
             Repeater1.DataBind();
             ds.Clear();

@@ -79,19 +79,19 @@ namespace QCHAT2010v4_Web
             if (begin != "" && end != "")
             {
                 System.DateTime begtime = System.Convert.ToDateTime(begin + " 00:00:01");
-                System.DateTime tndtime = System.Convert.ToDateTime(end + " 23:59:59");
-                if (begtime < tndtime && begtime < endday)
+                System.DateTime endtime = System.Convert.ToDateTime(end + " 23:59:59");
+                if (begtime < endtime && begtime < endday)
                 {
                     if (begtime < regtime)
                     {
                         begtime = regtime;
                     }
-                    if (tndtime > endday)
+                    if (endtime > endday)
                     {
-                        tndtime = endday;
+                        endtime = endday;
                     }
                     regtime = begtime;
-                    endday = tndtime;
+                    endday = endtime;
                 }
                 else
                 {
@@ -123,14 +123,14 @@ namespace QCHAT2010v4_Web
                 dt.Rows.Add(dr);
             }
 
-            int abc = 0;
-            int def = 0;
+            int sumreg = 0;
+            int sumpay = 0;
             for (int i = 0; i < ds.Tables["unioncount"].Rows.Count; i++)
             {
-                abc = abc + Convert.ToInt32(ds.Tables[0].Rows[i]["countreg"]);
-                def = def + Convert.ToInt32(ds.Tables[0].Rows[i]["countpay"]);
+                sumreg = sumreg + Convert.ToInt32(ds.Tables[0].Rows[i]["countreg"]);
+                sumpay = sumpay + Convert.ToInt32(ds.Tables[0].Rows[i]["countpay"]);
             }
-            lbsum.Text = "当前页总计注册帐号:" + abc + "个，充值金额:" + def + "元";
+            lbsum.Text = "当前页总计注册帐号:" + sumreg + "个，充值金额:" + sumpay + "元";
 
             Repeater1.DataSource = ds.Tables["unioncount"].DefaultView;
             Repeater1.DataBind();

@@ -66,12 +66,12 @@ namespace QCHAT2010v4_Web
             DataSet ds = new DataSet();
             SqlDataAdapter adp = db.GetDataAdapter(sql);
             adp.Fill(ds, MyPaper1.DataSet_StartIndex, MyPaper1.PageSize, "PayUList");
-            int ab = 0;
+            int summoney = 0;
             for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
             {
-                ab = ab + Convert.ToInt32(ds.Tables[0].Rows[i]["dealAmount"]);
+                summoney = summoney + Convert.ToInt32(ds.Tables[0].Rows[i]["dealAmount"]);
             }
-            lbsum.Text = "当前页总计充值金额:" + ab + "元";
+            lbsum.Text = "当前页总计充值金额:" + summoney + "元";
             Repeater1.DataSource = ds;
             Repeater1.DataBind();
             ds.Clear();
