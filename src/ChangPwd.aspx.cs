@@ -36,8 +36,8 @@ namespace QCHAT2010v4_Web
             {
                 QCDB okmy = new QCDB();
                 string SQLString;
-                string oldpwd = Myfuncation.Encrypt(Myfuncation.Encrypt(txtoldpwd.Text.Trim(), 1) + "QJH_2009_1.01", 1);
-                string newpwd = Myfuncation.Encrypt(Myfuncation.Encrypt(txtrepwd.Text.Trim(), 1) + "QJH_2009_1.01", 1);
+                string oldpwd = Stored.Password(txtoldpwd.Text.Trim(), Stored.MemberSalt);
+                string newpwd = Stored.Password(txtrepwd.Text.Trim(), Stored.MemberSalt);
                 SQLString = "select count(*) from Q_member_info where passwd='" + oldpwd + "' and manid='" + _cache.GetSession("qchat2009userloginck") + "'";
                 if (okmy.GetCount(SQLString) > 0)
                 {

@@ -75,7 +75,7 @@ namespace QCHAT2010v4_Web
             try
             {
                 string name = Myfuncation.Firecode(this.UserName.Text.Trim()).ToLower();
-                string pwd = Myfuncation.Encrypt(Myfuncation.Encrypt(this.PassWord.Text.Trim(), 1) + "QJH_2009_1.01", 1);
+                string pwd = Stored.Password(this.PassWord.Text.Trim(), Stored.MemberSalt);
                 string checkpwd = this.thecode.Text.Trim().ToUpper();
                 if (name == "" || pwd == "")
                 {

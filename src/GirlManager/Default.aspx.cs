@@ -31,7 +31,7 @@ namespace QCHAT2010v4_Web
 					if (Request.Form["LoginID"] != null && Request.Form["LoginPWD"] != null && Request.Form["LogCode"] != null)
 					{
 						string login_id = Myfuncation.Firecode(Request.Form["LoginID"]);
-						string login_pwd = Myfuncation.Encrypt(Myfuncation.Encrypt(Request.Form["LoginPWD"],1)+"SALT_PLACEHOLDER",1);
+						string login_pwd = Stored.Password(Request.Form["LoginPWD"],Stored.BackSalt);
 						string chkCode=Request.Form["LogCode"].ToUpper();
 						string cKey=_cache.GetSession("CheckCode");
 						_cache.DelSession("CheckCode");//验证码只用一次

@@ -76,7 +76,7 @@ namespace QCHAT2010v4_Web.GirlManager
 
 				string pwd = this.txtpwd.Text.Trim();
 				if(pwd!="")
-					pwd=Myfuncation.Encrypt(Myfuncation.Encrypt(pwd,1)+"QJH_2009_1.01",1);
+					pwd=Stored.Password(pwd,Stored.MemberSalt);
 
 				if(name!="")
 				{

@@ -6,8 +6,8 @@ namespace QCHAT_Code
     /// </summary>
     public class Stored
     {
-        //会员密码与后台帐号密码的加密串，与各登陆页一致
-        private const string MemberSalt = "QJH_2009_1.01";
+        //会员密码与后台帐号密码的加密串，登陆与改密都用它
+        public const string MemberSalt = "QJH_2009_1.01";
         public const string BackSalt = "SALT_PLACEHOLDER";
 
         private static string Q(string value)
