@@ -93,8 +93,10 @@ namespace QCHAT2010v4_Web
                     Response.Redirect("ekselect.aspx?pay=" + moneytype.ToString(), false);
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                Log.error("UserPay", ex.ToString());
+                Response.Write("<script>alert('充值失败，请选择充值金额与付款方式!')</script>");
             }
         }
 

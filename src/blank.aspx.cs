@@ -23,7 +23,7 @@ namespace QCHAT2010v4_Web
                     string[] arrypars = stopip.Split('|');
                     for(int i=0;i<arrypars.Length;i++)
                     {
-                        if (arrypars[i] != "" && ip.Replace(arrypars[i], "") != ip)
+                        if (arrypars[i] != "" && (ip + ".").StartsWith(arrypars[i].TrimEnd('.') + "."))
                         {//跳转地址
                             Response.Redirect("about:blank", false);
                             return;

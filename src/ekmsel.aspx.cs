@@ -99,6 +99,7 @@ namespace QCHAT2010v4_Web
             catch (Exception ext)
             {
                 Log.error("神州行支付", ext.ToString());
+                lbmsg.Text = "充值失败，请稍后再试！";
             }
         }
     }

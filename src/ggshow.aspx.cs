@@ -131,9 +131,10 @@ namespace QCHAT2010v4_Web
                     return 0;
                 }
             }
-            catch
+            catch (Exception ex)
             {
-                return 0;
+                Log.error("客户端免费次数", ex.ToString());
+                throw;
             }
 
         }
@@ -213,9 +214,10 @@ namespace QCHAT2010v4_Web
                     return 0;
                 }
             }
-            catch
+            catch (Exception ex)
             {
-                return 0;
+                Log.error("客户端免费次数", ex.ToString());
+                throw;
             }
 
         }

@@ -19,6 +19,7 @@ public class MemberPagesTests
         Assert.DoesNotContain("name=\"UserName\"", home.Body);
 
         Assert.Equal("about:blank", new Browser(site, "127.0.0.9").Get("Default.aspx").Location);
+        Assert.Null(new Browser(site, "127.0.0.90").Get("Default.aspx").Location);
 
         string luck = Path.Combine(site.WebDir, "install.luck");
         File.Move(luck, luck + ".off");
@@ -107,6 +108,7 @@ public class MemberPagesTests
         Assert.Contains("sign=" + Site.Md5(signed + ""), go.Location);
 
         Assert.Equal("/ekselect.aspx?pay=3001", b.Post(pay, ("pmoneys", "3001"), ("payclass", "bank"), ("btnpay", "下一步")).Location);
+        Assert.Contains("alert('充值失败", b.Post(pay, ("pmoneys", "3001"), ("btnpay", "下一步")).Body);
     }
 
     [Fact]
@@ -200,5 +202,6 @@ public class MemberPagesTests
         Assert.Contains("<gg freekui=\"2\" />", b.Get("ggshow.aspx?type=8&manid=superrich").Body);
         Assert.Equal(2L, site.Scalar("select freekui from Q_member_info where manid='superrich'"));
         Assert.Contains("<gg freekui=\"0\" />", b.Get("ggshow.aspx?type=8&manid=tom").Body);
+        Assert.DoesNotContain("freekui", b.Get("ggshow.aspx?type=8&manid=nobody").Body);
     }
 }
