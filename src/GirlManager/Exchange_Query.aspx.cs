@@ -68,7 +68,7 @@ namespace QCHAT2010v4_Web
 
 			int AllRcdCount =qcdb.GetCount(AllRcdCountSQLText);
 			MyPaper1.RecordCount=AllRcdCount;
-			this.MyPaper1.PageUrl = "?Acc="+Acc+"&begin="+begin+"&end="+end+"&";
+			this.MyPaper1.PageUrl = "?Acc="+HttpUtility.UrlEncode(Acc)+"&begin="+begin+"&end="+end+"&";
 			DataSet ds = new DataSet();
 			SqlDataAdapter sda =qcdb.GetDataAdapter(SQLText);
 			sda.Fill(ds,MyPaper1.DataSet_StartIndex,MyPaper1.PageSize,"DuiddList");
@@ -101,7 +101,7 @@ namespace QCHAT2010v4_Web
 			string enddate = Myfuncation.Firecode(this.txtEndDate.Text.Trim());
 			if(userid!="" || (begindate!="" && enddate!=""))
 			{
-				Response.Redirect("Exchange_Query.aspx?Acc="+userid+"&begin="+begindate+"&end="+enddate+"&PageNo=1");
+				Response.Redirect("Exchange_Query.aspx?Acc="+HttpUtility.UrlEncode(userid)+"&begin="+begindate+"&end="+enddate+"&PageNo=1");
 			}
 		}
 	}

@@ -85,7 +85,7 @@ namespace QCHAT2010v4_Web
 
 			int AllRcdCount =qcdb.GetCount(AllRcdCountSQLText);
 			MyPaper1.RecordCount=AllRcdCount;
-			this.MyPaper1.PageUrl = "?group="+group+"&Acc="+Acc+"&begin="+begin+"&end="+end+"&";
+			this.MyPaper1.PageUrl = "?group="+group+"&Acc="+HttpUtility.UrlEncode(Acc)+"&begin="+begin+"&end="+end+"&";
 			DataSet ds = new DataSet();
 			SqlDataAdapter sda =qcdb.GetDataAdapter(SQLText);
 			sda.Fill(ds,MyPaper1.DataSet_StartIndex,MyPaper1.PageSize,"FlowerList");
@@ -122,7 +122,7 @@ namespace QCHAT2010v4_Web
 					group=0;
 				}
 			
-				Response.Redirect("Gift_Query.aspx?group="+group+"&Acc="+userid+"&begin="+begindate+"&end="+enddate+"&PageNo=1");
+				Response.Redirect("Gift_Query.aspx?group="+group+"&Acc="+HttpUtility.UrlEncode(userid)+"&begin="+begindate+"&end="+enddate+"&PageNo=1");
 			}
 		}
 	}

@@ -75,7 +75,7 @@ namespace QCHAT2010v4_Web
 				recsql="select count(*) from Q_girl_AtoRMB A,Q_member_info B,Q_Host_Class C where A.manid=B.manid and B.hostid=C.hid and DATEDIFF(d,A.paydate, '"+sqlBegin+"')<=0 and DATEDIFF(d,A.paydate, '"+sqlEnd+"')>=0 and B.hostid="+hostid;
             }
 			MyPaper1.RecordCount= qcdb.GetCount(recsql); 
-		    MyPaper1.PageUrl="?Acc="+Acc+"&begin="+begin+"&end="+end+"&";
+		    MyPaper1.PageUrl="?Acc="+HttpUtility.UrlEncode(Acc)+"&begin="+begin+"&end="+end+"&";
 			System.Data.DataSet ds =new DataSet();
 			SqlDataAdapter adapter=qcdb.GetDataAdapter(strSql);
 			adapter.Fill(ds,MyPaper1.DataSet_StartIndex,MyPaper1.PageSize,"DuiddList");  
@@ -104,7 +104,7 @@ namespace QCHAT2010v4_Web
 			string end=Myfuncation.Firecode(txtEndDate.Text.Trim());
 			if(Acc!="" || begin!="" && end!="")
 			{
-				Response.Redirect("Exchange_Query.aspx?Acc="+Acc+"&begin="+begin+"&end="+end+"&PageNo=1");
+				Response.Redirect("Exchange_Query.aspx?Acc="+HttpUtility.UrlEncode(Acc)+"&begin="+begin+"&end="+end+"&PageNo=1");
 			}
 		}
 	}

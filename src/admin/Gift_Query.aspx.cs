@@ -79,7 +79,7 @@ namespace QCHAT2010v4_Web
 				recsql="select count(*) from Q_chat_log A,Q_Chat_Type B,Q_Host_Class C,Q_member_info D where A.girlid=D.manid and D.hostid=C.hid and DATEDIFF(d,A.operationDate, '"+sqlBegin+"')<=0 and DATEDIFF(d,A.operationDate, '"+sqlEnd+"')>=0 and D.hostid="+hostid+" and A.chatType=B.chatType "+str;
             }
 			MyPaper1.RecordCount= qcdb.GetCount(recsql); 
-		    MyPaper1.PageUrl="?group="+group+"&Acc="+Acc+"&begin="+begin+"&end="+end+"&"; 
+		    MyPaper1.PageUrl="?group="+group+"&Acc="+HttpUtility.UrlEncode(Acc)+"&begin="+begin+"&end="+end+"&"; 
 			System.Data.DataSet ds =new DataSet();
 			SqlDataAdapter adapter=qcdb.GetDataAdapter(strSql);
 			adapter.Fill(ds,MyPaper1.DataSet_StartIndex,MyPaper1.PageSize,"FlowerList");    
@@ -108,7 +108,7 @@ namespace QCHAT2010v4_Web
 			{
 				int group=0;
 				try{group=Convert.ToInt16(Request.QueryString["group"]);}catch{group=0;}
-				Response.Redirect("Gift_Query.aspx?group="+group+"&Acc="+Acc+"&begin="+begin+"&end="+end+"&PageNo=1");
+				Response.Redirect("Gift_Query.aspx?group="+group+"&Acc="+HttpUtility.UrlEncode(Acc)+"&begin="+begin+"&end="+end+"&PageNo=1");
 			}
 		}
 	}

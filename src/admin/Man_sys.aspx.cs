@@ -114,9 +114,8 @@ namespace QCHAT2010v4_Web
             Server.Execute("Admin_dn.aspx");
             if (this.Page.IsValid)
             {
-                if (config_write())
+                if (config_write() && clientwrite())
                 {
-                    clientwrite();
                     //重置参数
                     App.clientSet = null;
                     App.serverSet = null;

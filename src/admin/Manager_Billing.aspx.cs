@@ -33,8 +33,11 @@ namespace QCHAT2010v4_Web
                         string manager = Myfuncation.Firecode(Request.QueryString["Mid"]);//反斜杠
                         paybind(manager);
                     }
-                    catch
-                    { }
+                    catch (Exception ex)
+                    {
+                        Log.error("经理人结算记录", ex.ToString());
+                        lbsum.Text = "结算记录读取失败！";
+                    }
                 }
                 else
                 {

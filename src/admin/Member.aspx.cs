@@ -198,7 +198,7 @@ namespace QCHAT2010v4_Web
                     zFlag = "3";
                     break;
             }
-            MyPaper1.PageUrl = "?so=" + fl + "&acc=" + acc + "&tj=" + zFlag + "&kb=" + kb + "&";
+            MyPaper1.PageUrl = "?so=" + fl + "&acc=" + HttpUtility.UrlEncode(acc) + "&tj=" + zFlag + "&kb=" + kb + "&";
             DataSet ds = new DataSet();
             SqlDataAdapter SqlDA = qd.GetDataAdapter(sql);
             SqlDA.Fill(ds, MyPaper1.DataSet_StartIndex, MyPaper1.PageSize, "MemberSo");
@@ -262,7 +262,7 @@ namespace QCHAT2010v4_Web
                 string acc = QCHAT_Code.Myfuncation.Firecode(txtname.Text.Trim());
                 if (acc != "")
                 {
-                    Response.Redirect("Member.aspx?so=1&acc=" + acc + "&tj=1&kb=0&PageNo=1");
+                    Response.Redirect("Member.aspx?so=1&acc=" + HttpUtility.UrlEncode(acc) + "&tj=1&kb=0&PageNo=1");
                 }
             }
             else

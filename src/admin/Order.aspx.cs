@@ -80,7 +80,7 @@ namespace QCHAT2010v4_Web
                 sql0 = "select count(*) from Q_Order A,Q_Order_class B,Q_member_info C,Q_Host_Class D where A.manid=C.manid and C.hostid=D.hid and A.cid=B.cid and DATEDIFF(d,A.ordertime, '" + beginText + "')<=0 and DATEDIFF(d,A.ordertime, '" + endText + "')>=0 and C.hostid=" + hostid + " and A.payStatus=0";
             }
             MyPaper1.RecordCount = qd.GetCount(sql0);
-            MyPaper1.PageUrl = "?Acc=" + Acc + "&begin=" + begin + "&end=" + end + "&";
+            MyPaper1.PageUrl = "?Acc=" + HttpUtility.UrlEncode(Acc) + "&begin=" + begin + "&end=" + end + "&";
             DataSet ds = new DataSet();
             SqlDataAdapter SqlDA = qd.GetDataAdapter(sql);
             SqlDA.Fill(ds, MyPaper1.DataSet_StartIndex, MyPaper1.PageSize, "Pay0List");
@@ -107,7 +107,7 @@ namespace QCHAT2010v4_Web
             string end = QCHAT_Code.Myfuncation.Firecode(txtEndDate.Text.Trim());
             if (Acc != "" || (begin != "" && end != ""))
             {
-                Response.Redirect("Order.aspx?Acc=" +Acc + "&begin=" + begin + "&end=" + end + "&PageNo=1");
+                Response.Redirect("Order.aspx?Acc=" + HttpUtility.UrlEncode(Acc) + "&begin=" + begin + "&end=" + end + "&PageNo=1");
             }
         }
     }

@@ -96,7 +96,7 @@ namespace QCHAT2010v4_Web
             }
             //设置分页列表
             MyPaper1.RecordCount = db.GetCount(sql1);
-            MyPaper1.PageUrl = "?Acc=" + Acc + "&begin=" + begin + "&end=" + end + "&";
+            MyPaper1.PageUrl = "?Acc=" + HttpUtility.UrlEncode(Acc) + "&begin=" + begin + "&end=" + end + "&";
 
             //重载数据集
             DataSet ds = new DataSet();
@@ -116,7 +116,7 @@ namespace QCHAT2010v4_Web
             string end = Myfuncation.Firecode(txtEndDate.Text.Trim());
             if ((Acc != "") || ((begin != "") && (end != "")))
             {
-                Response.Redirect("Order_1.aspx?Acc=" + Acc + "&begin=" + begin + "&end=" + end + "&PageNo=1");
+                Response.Redirect("Order_1.aspx?Acc=" + HttpUtility.UrlEncode(Acc) + "&begin=" + begin + "&end=" + end + "&PageNo=1");
             }
         }
 

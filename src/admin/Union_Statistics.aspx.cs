@@ -105,7 +105,7 @@ namespace QCHAT2010v4_Web
             if (daycount > 50)
             {
                 daycount = 51;
-                regtime = DateTime.Now.AddDays(-50);
+                regtime = endday.AddDays(-50);
             }
             #endregion
 

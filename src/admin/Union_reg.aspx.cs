@@ -80,9 +80,10 @@ namespace QCHAT2010v4_Web
 				string sql="select count(*) from Q_member_info where datediff(hh,Regdate,'"+txtdt+"')=0 and uid="+uid;
 				return db.GetCount(sql).ToString();
 			}
-			catch
+			catch (Exception ex)
 			{
-				return "0";	
+				Log.error("联盟注册明细", ex.ToString());
+				throw;
 			}
 		}
 

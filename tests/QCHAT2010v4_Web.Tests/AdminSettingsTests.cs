@@ -20,6 +20,9 @@ public class AdminSettingsTests
         Page old = b.Get("admin/Union_Statistics.aspx?theID=1");
         Assert.Equal(51, old.Body.Split("$reg&#39;").Length - 1);
         Assert.DoesNotContain("2011年", old.Body);
+        Page longRange = b.Get("admin/Union_Statistics.aspx?theID=1&begin=2011-07-01&end=2011-08-25");
+        Assert.Equal(51, longRange.Body.Split("$reg&#39;").Length - 1);
+        Assert.Contains("当前页总计注册帐号:1个，充值金额:30元", longRange.Body);
 
         Page range = b.Get("admin/Union_Statistics.aspx?theID=1&begin=2011-07-20&end=2011-07-22");
         Assert.Contains("<span id=\"lbacc\">union1</span>", range.Body);
@@ -102,6 +105,10 @@ public class AdminSettingsTests
             Assert.Contains("<option selected=\"selected\" value=\"1\">", after.Body);
             Assert.Contains("<Tester>1</Tester>", File.ReadAllText(xml));
             Assert.Contains("<ServerTel>020-87654321</ServerTel>", File.ReadAllText(config));
+
+            File.Delete(xml);
+            b.Post(form, fields);
+            Assert.Contains("系统配置修改失败", b.Get("admin/reurl.aspx").Body);
         }
         finally
         {

@@ -78,6 +78,9 @@ public class AdminTests
         Page found = b.Get(byAccount);
         Assert.Contains("<td>tom</td>", found.Body);
         Assert.DoesNotContain("<td>payer</td>", found.Body);
+        string byName = b.Post(list, ("dpfl", "1"), ("txtname", "张三"), ("dp1", ">"), ("txtkb", ""), ("btnso", "查询")).Location;
+        Assert.Equal("/admin/Member.aspx?so=1&acc=%e5%bc%a0%e4%b8%89&tj=1&kb=0&PageNo=1", byName);
+        Assert.Contains("<td>张三</td>", b.Get(byName).Body);
 
         string byCoins = b.Post(list, ("dpfl", "2"), ("txtname", ""), ("dp1", ">"), ("txtkb", "400"), ("btnso", "查询")).Location;
         Assert.Equal("/admin/Member.aspx?so=2&acc=q&tj=1&kb=400&PageNo=1", byCoins);
