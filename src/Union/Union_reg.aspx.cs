@@ -60,9 +60,10 @@ namespace QCHAT2010v4_Web
 
                 return qcdb.GetCount(sql).ToString();
             }
-            catch
+            catch (Exception ex)
             {
-                return "0";
+                Log.error("联盟注册明细", ex.ToString());
+                throw;
             }
         }
     }
