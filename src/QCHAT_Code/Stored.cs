@@ -172,11 +172,12 @@ namespace QCHAT_Code
             return Exec("update Q_Union set password=" + Q(Password(pwd, BackSalt)) + " where uid=" + uid);
         }
 
-        /// <summary>主播兑点申请：全部K币按兑点比例折合人民币，并从余额中扣除</summary>
+        /// <summary>主播兑点申请：全部K币按兑点比例折合人民币，并从余额中扣除；
+        /// 在一个事务中锁住余额，读出与清零之间不会有别的K币进出或重复申请</summary>
         public static int QC_49(string manid)
         {
-            return Exec("insert into Q_girl_AtoRMB (manid,point,RMB,body,paydate,ezt,isstop) select A.manid,A.remainPoint,A.remainPoint*B.duidot/10000,'',getdate(),0,0 from Q_member_balance A,Q_girl_info B where A.manid=B.girlid and A.manid=" + Q(manid)
-                + ";update Q_member_balance set remainPoint=0 where manid=" + Q(manid) + " and exists (select * from Q_girl_info where girlid=" + Q(manid) + ")");
+            return Exec("set xact_abort on;begin transaction;insert into Q_girl_AtoRMB (manid,point,RMB,body,paydate,ezt,isstop) select A.manid,A.remainPoint,A.remainPoint*B.duidot/10000,'',getdate(),0,0 from Q_member_balance A with (updlock,holdlock),Q_girl_info B where A.manid=B.girlid and A.manid=" + Q(manid)
+                + ";update Q_member_balance set remainPoint=0 where manid=" + Q(manid) + " and exists (select * from Q_girl_info where girlid=" + Q(manid) + ");commit transaction");
         }
     }
 }

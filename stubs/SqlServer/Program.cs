@@ -50,6 +50,8 @@ static class Program
         sql = Regex.Replace(sql, @"\bnvarchar\s*\(\s*(\d+|max)\s*\)", "TEXT COLLATE NOCASE", RegexOptions.IgnoreCase);
         sql = Regex.Replace(sql, @"\bdatediff\s*\(\s*(\w+)\s*,", "datediff('$1',", RegexOptions.IgnoreCase);
         sql = Regex.Replace(sql, @"\bisnull\s*\(", "ifnull(", RegexOptions.IgnoreCase);
+        // 锁提示与 xact_abort 不用：每个批处理本就独占数据库，出错时回滚
+        sql = Regex.Replace(sql, @"\bwith\s*\(\s*updlock\s*,\s*holdlock\s*\)|^\s*set\s+xact_abort\s+on\s*$", "", RegexOptions.IgnoreCase);
         return Regex.Replace(sql, @"\bgetdate\s*\(\s*\)", "datetime('now','localtime')", RegexOptions.IgnoreCase);
     }
 
@@ -210,6 +212,7 @@ static class Program
                 {
                     Error(w, e.Message);
                     w.Write(Done(0x02, 0, 0));
+                    try { new SqliteCommand("rollback", db).ExecuteNonQuery(); } catch (SqliteException) { } // 如 xact_abort：开着的事务回滚
                     break;
                 }
             }
